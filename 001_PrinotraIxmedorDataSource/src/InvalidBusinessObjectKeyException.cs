@@ -1,0 +1,21 @@
+/*
+ * Reports a key that does not fit a business object, either by naming the key and object types or
+ * by using text the caller supplies.
+ */
+using System;
+
+namespace Prinotra.Ixmedor.DataSource
+{
+    public class InvalidBusinessObjectKeyException : ApplicationException
+    {
+        public InvalidBusinessObjectKeyException() : base() {}
+        public InvalidBusinessObjectKeyException(Type businessObjectType, Type businessObjectKeyType)
+            : base(String.Format("An object of type [{0}] is not a valid key for a business object of type [{1}].", businessObjectKeyType, businessObjectType)) {}
+        /// <summary>
+        /// The text goes through String.Format with no arguments, so literal braces must be
+        /// doubled; a lone brace throws FormatException.
+        /// </summary>
+        public InvalidBusinessObjectKeyException(string message)
+            : base(String.Format(message)) { }
+    }
+}

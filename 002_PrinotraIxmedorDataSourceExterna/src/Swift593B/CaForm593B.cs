@@ -1,0 +1,218 @@
+/*
+ * Exposes one seller's withholding form as typed properties over a row of the shared table, while
+ * the seller and spouse accounts are plain fields set by whoever builds it. Most getters look up a
+ * column in this form's own row and convert its text, returning null for blank lookup-type cells
+ * and throwing on blank date or amount cells. Tax year, exemption status, exemption type, trust
+ * type and ownership percentage use row 0 instead, so all forms built from one table read and
+ * write the same cells for these.
+ */
+using Prinotra.Ixmedor.BusinessObject;
+using Prinotra.Ixmedor.DataSource.Internal;
+using System;
+using System.Data;
+
+namespace Prinotra.Ixmedor.DataSource.External.Swift593B
+{
+    public class CaForm593B : ICaForm593B
+    {
+        public const string COL_SWIFT_TAX_YEAR = "TaxYear";
+        public const string COL_SWIFT_PARCEL_NUMBER = "ParcelNumber";
+        public const string COL_SWIFT_PARCEL_COUNTY = "ParcelCounty";
+        public const string COL_SWIFT_PROPERTY_ADDRESS = "PropertyAddress";
+        public const string COL_SWIFT_PROPERTY_CITY = "PropertyCity";
+        public const string COL_SWIFT_ESCROW_NUMBER = "EscrowNumber";
+        public const string COL_SWIFT_CLOSING_DATE = "ClosingDate";
+        public const string COL_SWIFT_PAYMENT_TYPE = "PaymentType";
+        public const string COL_SWIFT_WITHHOLDING_RATE = "WithholdingRate"; 
+        public const string COL_SWIFT_AMOUNT_WITHHELD = "AmountWithheld";
+        public const string COL_SWIFT_AMT_SHLDVE_BEEN_WITHHELD = "AmtShouldveBeenWithheld";
+
+        public const string COL_SWIFT_EXEMPTION_STATUS = "Exemption Status";
+        public const string COL_SWIFT_EXEMPTION_TYPE = "Exemption Type";
+        public const string COL_SWIFT_TRUST_TYPE = "Seller Trust Type";
+        public const string COL_SWIFT_TOTAL_SALES_PRICE = "Total Sales Price";
+        public const string COL_SWIFT_OWNERSHIP_PERCENTAGE = "Ownership Percentage";
+        
+         
+        private DataTable _SwiftDataTable;
+        private int       _Row;
+        
+        /// <summary>
+        /// These are not read from the table; they stay null until assigned, and Spouse may remain
+        /// null for a seller without one.
+        /// </summary>
+        private IAccount _Seller;
+        private IAccount _Spouse;
+
+        public CaForm593B(DataTable dataTable, int key)
+        {
+            _SwiftDataTable = dataTable;
+            _Row = key;
+        }
+        #region ICaForm593B Members
+        public IAccount Seller
+        {
+            get { return _Seller; }
+            set { _Seller = value; }
+        }
+
+        public IAccount Spouse
+        {
+            get { return _Spouse; }
+            set { _Spouse = value; }
+        }
+
+        public string ParcelNumber
+        {
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_NUMBER].ToString(); }
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_NUMBER] = value; }
+        }
+
+        public global::Prinotra.Ixmedor.BusinessObject.CaCounty ParcelCounty
+        {
+            get
+            {
+                // The empty-string test also covers DBNull, whose text form is empty, so a blank
+                // county cell yields null rather than a CaCounty built from empty text.
+                if ( _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY].ToString() == "" ||
+                _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY] == null)
+                    return null;
+                else
+                {
+                    CaCounty caCounty = new CaCounty(_SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY].ToString());
+                    return caCounty;
+                }
+            }
+            // The setter stores the CaCounty object itself in the cell; the getter later builds a
+            // new one from that cell's text form.
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY] = value; }
+        }
+
+        public string PropertyAddress
+        {
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_PROPERTY_ADDRESS].ToString(); }
+            set{_SwiftDataTable.Rows[_Row][COL_SWIFT_PROPERTY_ADDRESS] = value;}
+        }
+
+        public string PropertyCity
+        {
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_PROPERTY_CITY].ToString(); }
+            set{_SwiftDataTable.Rows[_Row][COL_SWIFT_PROPERTY_CITY] = value;}
+        }
+
+        public string EscrowNumber
+        {
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_ESCROW_NUMBER].ToString(); }
+            set{_SwiftDataTable.Rows[_Row][COL_SWIFT_ESCROW_NUMBER] = value;}
+        }
+
+        public DateTime? ClosingDate
+        {
+            // Although the type is nullable, this getter never returns null: an empty cell makes
+            // DateTime.Parse throw a FormatException, and the text is parsed under the current
+            // culture.
+            get{ return DateTime.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE].ToString()); }
+            set{_SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE] = value;}
+
+        }
+
+        public global::Prinotra.Ixmedor.BusinessObject.RePaymentType PaymentType
+        {
+            get
+            {
+                // Same blank-cell rule as ParcelCounty: a blank cell gives null; otherwise each
+                // read builds a new RePaymentType from the cell text.
+                if ( _SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE].ToString() == "" ||
+                    _SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE] == null)
+                    return null;
+                else
+                {
+                    RePaymentType paymentType = new RePaymentType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE].ToString());
+                    return paymentType;
+                }
+            }
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE] = value; }
+        }
+
+        public global::Prinotra.Ixmedor.BusinessObject.ReWithholdingRate WithholdingRate
+        {
+            get
+            {
+                // Blank cells give null here as well, and each read returns a fresh
+                // ReWithholdingRate.
+                if (_SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE].ToString() == "" ||
+                    _SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE] == null)
+                    return null;
+                else
+                {
+                    ReWithholdingRate withholdingRate = new ReWithholdingRate(_SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE].ToString());
+                    return withholdingRate;
+                }
+            }
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE] = value; }
+        }
+
+        public decimal TaxWithheld
+        {
+            // Reads the "AmountWithheld" column; an empty cell makes decimal.Parse throw.
+            get{ return decimal.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD].ToString()); }
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD ] = value; }
+
+        }
+        #endregion
+
+        public string TaxYear
+        {
+            // Uses row 0, not _Row: when the first row is the agent row, every form reads the
+            // agent row's tax year, and setting it on one form changes it for all.
+            get{ return _SwiftDataTable.Rows[0][COL_SWIFT_TAX_YEAR].ToString(); }
+            set{_SwiftDataTable.Rows[0][COL_SWIFT_TAX_YEAR] = value;}
+        }
+
+        public string ExemptionStatus
+        {
+            get { return _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_STATUS].ToString(); }
+            set { _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_STATUS] = value; }
+        }
+
+        public string ExemptionType
+        {
+            get { return _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_TYPE].ToString(); }
+            set { _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_TYPE] = value; }
+        }
+
+        public string TrustType
+        {
+            get { return _SwiftDataTable.Rows[0][COL_SWIFT_TRUST_TYPE].ToString(); }
+            set { _SwiftDataTable.Rows[0][COL_SWIFT_TRUST_TYPE] = value; }
+        }
+
+        public decimal TotalSalesPrice
+        {
+            // Uses this form's own row, unlike the surrounding properties that read row 0.
+            get { return decimal.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_TOTAL_SALES_PRICE].ToString()); }
+            set { _SwiftDataTable.Rows[_Row][COL_SWIFT_TOTAL_SALES_PRICE] = value; }
+        }
+
+        public string OwnershipPercentage
+        {
+            // Stays text, so a blank cell returns an empty string; the value is shared through row
+            // 0, like the exemption fields.
+            get{ return _SwiftDataTable.Rows[0][COL_SWIFT_OWNERSHIP_PERCENTAGE].ToString(); }
+            set{ _SwiftDataTable.Rows[0][COL_SWIFT_OWNERSHIP_PERCENTAGE] = value; }
+        }
+
+        #region IBusinessObject Members
+
+        /// <summary>
+        /// Setters write straight to the table, and Seller and Spouse are held in fields, so
+        /// nothing is pending; the body is empty.
+        /// </summary>
+        public void Update()
+        {
+            
+        }
+
+        #endregion
+    }
+}

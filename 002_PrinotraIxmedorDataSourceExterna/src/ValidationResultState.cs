@@ -1,0 +1,15 @@
+/*
+ * Severity levels for findings, with UNKNOWN as the enum's default zero value.
+ */
+namespace Prinotra.Ixmedor.DataSource.External
+{
+    public enum ValidationResultState
+    {
+        UNKNOWN,
+        PASS,
+        MESSAGE,
+        COMMENT,
+        WARNING,
+        ERROR
+    }
+}
