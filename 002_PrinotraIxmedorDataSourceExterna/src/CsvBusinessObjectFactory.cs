@@ -4,8 +4,6 @@
  */
 using System.IO;
 
-using Prinotra.Ixmedor.Data;
-using Prinotra.Ixmedor.BusinessObject;
 using Prinotra.Ixmedor.Utilities.Csv;
 
 namespace Prinotra.Ixmedor.DataSource.External

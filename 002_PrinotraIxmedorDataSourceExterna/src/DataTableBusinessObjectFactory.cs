@@ -9,7 +9,6 @@ using System;
 using System.Data;
 using System.Reflection;
 
-using Prinotra.Ixmedor.BusinessObject;
 
 namespace Prinotra.Ixmedor.DataSource.External
 {

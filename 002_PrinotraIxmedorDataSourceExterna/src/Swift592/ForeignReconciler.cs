@@ -10,7 +10,6 @@
  */
 using System;
 using Prinotra.Ixmedor.Utilities;
-using Prinotra.Ixmedor.Window;
 using Prinotra.Ixmedor.BusinessObject.Account;
 using Prinotra.Ixmedor.DataSource.Internal;
 
@@ -80,7 +79,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             // Builds an empty account backed by the NHibernate data provider, which is then filled
             // from the form's withholding agent.
             Prinotra.Ixmedor.DataSource.Internal.Nrws.BusinessObjectFactory businessObjectFactory = new Prinotra.Ixmedor.DataSource.Internal.Nrws.BusinessObjectFactory(new Prinotra.Ixmedor.Data.Providers.NHibernate.NHibernateDaoProvider());
-            IAccount account = businessObjectFactory.New<Prinotra.Ixmedor.DataSource.Internal.Nrws.Account>();
+            Prinotra.Ixmedor.DataSource.Internal.IAccount account = businessObjectFactory.New<Prinotra.Ixmedor.DataSource.Internal.Nrws.Account>();
             // Copies the withholding agent's details into the new account so the matcher has
             // something to match on.
             account.Clone(this._CaForm592.WithholdAgent);

@@ -7,9 +7,6 @@
  */
 using System;
 using System.Data ;
-using Prinotra.Utility ;
-using Prinotra.Ixmedor.BusinessObject ;
-using Prinotra.Ixmedor.Data ;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift592
 {
@@ -304,6 +301,21 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 		/// </summary>
 		public void Update()
 		{
+		}
+
+		public void Save()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void Delete()
+		{
+			throw new NotImplementedException();
+		}
+
+		public void Clone(IBusinessObject businessObject)
+		{
+			throw new NotImplementedException();
 		}
 	}
 }

@@ -14,9 +14,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 
-using Prinotra.Ixmedor.Data;
-using Prinotra.Ixmedor.BusinessObject.Object;
-using Prinotra.Ixmedor.DataSource.Internal;
 using Prinotra.Ixmedor.Utilities.Enumeration;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B

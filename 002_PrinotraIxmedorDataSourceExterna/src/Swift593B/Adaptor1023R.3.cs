@@ -1,8 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 
-using Prinotra.Ixmedor.BusinessObject;
-using Prinotra.Ixmedor.DataSource.Internal.Swift593B;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

@@ -11,9 +11,7 @@
 using System;
 using System.Collections.Generic;
 using Prinotra.Ixmedor.Utilities.Enumeration;
-using Prinotra.Ixmedor.DataSource.Internal;
 using System.Data;
-using Prinotra.Ixmedor.BusinessObject.Data;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

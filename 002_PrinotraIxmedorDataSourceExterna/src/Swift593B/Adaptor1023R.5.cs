@@ -8,7 +8,6 @@
  * the rule, and the reported row is i + 2.
  */
 using System;
-using Prinotra.Common;
 using Prinotra.Ixmedor.DataSource;
 using Prinotra.Ixmedor.DataSource.External;
 

@@ -811,6 +811,16 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
       CheckFieldSpecification( startingIndex, columnName, enumType, defaultEnum, 1.1f, null );
     }
 
+    private void CheckFieldSpecification( Int32 startingIndex, string columnName, Type enumType )
+    {
+      CheckFieldSpecification( startingIndex, columnName, enumType, (System.Enum)null );
+    }
+
+    private void CheckFieldSpecification( Int32 startingIndex, string columnName, Type enumType, Enum defaultEnum, float similarity )
+    {
+      CheckFieldSpecification( startingIndex, columnName, enumType, defaultEnum, similarity, null );
+    }
+
     #endregion Methods
   }
 }

@@ -12,25 +12,13 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
 using Prinotra.Ixmedor.Utilities;
-using Prinotra.Ixmedor.BusinessObject;
 using Prinotra.Ixmedor.DataSource;
 using Prinotra.Ixmedor.DataSource.External;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {
-    public class Adaptor1023R : IAdaptor
+    public partial class Adaptor1023R : IAdaptor
     {
-        /// <summary>
-        /// Exposed read-only through OriginalDataTable; nothing in this class writes to it after
-        /// construction.
-        /// </summary>
-        DataTable _OriginalDataTable;
-        /// <summary>
-        /// Holds both the uploaded columns and the "_" adapter columns. Every check reads and
-        /// writes this one table in place, so a "&lt;&gt;" written by one pass is what the next
-        /// pass sees.
-        /// </summary>
-        DataTable _AdaptedDataTable;
         /// <summary>
         /// Shared, ordered log of every error and warning. The Clear and Result helpers search it
         /// by reported row, column and code, so those values must be built the same way everywhere.
@@ -185,53 +173,6 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 return balDue;
             }
         }
-
-        /// <summary>
-        /// Header names of the uploaded columns. Error codes are built from a column's ordinal, so
-        /// moving a column in the table changes every code reported for it.
-        /// </summary>
-        public const string COL_1023R_FIRST_NAME = "First Name";
-        public const string COL_1023R_MIDDLE_INITIAL = "MI";
-        public const string COL_1023R_LAST_NAME = "Last Name";
-        public const string COL_1023R_OTHER_NAME_LINE1 = "Other Name Line 1";
-        public const string COL_1023R_OTHER_NAME_LINE2 = "Other Name Line 2";
-        public const string COL_1023R_ADDRESS_LINE1 = "Address Line 1";
-        public const string COL_1023R_ADDRESS_LINE2 = "Address Line 2";
-        public const string COL_1023R_CITY = "City";
-        public const string COL_1023R_STATE = "State";
-        public const string COL_1023R_ZIP5 = "Zip 5";
-        public const string COL_1023R_ZIP4 = "Zip 4";
-        public const string COL_1023R_COUNTRY = "Country";
-        public const string COL_1023R_AMT_SHLDVE_BEEN_WITHHELD = "Amt Should've Been Withheld";
-        public const string COL_1023R_AMOUNT_WITHHELD = "Amount Withheld";
-        public const string COL_1023R_EXEMPTION_STATUS = "Exemption Status";
-        public const string COL_1023R_EXEMPTION_TYPE = "Exemption Type";
-        public const string COL_1023R_REMITTER_ENTITY_TYPE = "Remitter Entity Type";
-        public const string COL_1023R_SELLER_TRUST_TYPE = "Seller Trust Type";
-        public const string COL_1023R_BUYER_ADDRESS = "Buyer Address";
-        public const string COL_1023R_BUYER_ADDRESS2 = "Buyer Address2";
-        public const string COL_1023R_BUYER_CITY = "Buyer City";
-        public const string COL_1023R_BUYER_STATE = "Buyer State";
-        public const string COL_1023R_BUYER_ZIP = "Buyer ZIP";
-        public const string COL_1023R_BUYER_COUNTRY = "Buyer Country";
-        /// <summary>
-        /// Adapter columns that receive the cleaned or copied values. They must already exist in
-        /// _AdaptedDataTable before the Adapt methods run.
-        /// </summary>
-        public const string COL_ADPTR_ADDRESS_LINE1 = "_Address1";
-        public const string COL_ADPTR_ADDRESS_LINE2 = "_Address2";
-        public const string COL_ADPTR_CITY = "_City";
-        public const string COL_ADPTR_STATE = "_State";
-        public const string COL_ADPTR_ZIP5 = "_Zip5";
-        public const string COL_ADPTR_ZIP4 = "_Zip4";
-        public const string COL_ADPTR_COUNTRY = "_Country";
-        public const string COL_ADPTR_AMOUNT_WITHHELD = "_AmountWithheld";
-        public const string COL_ADPTR_BUYER_ADDRESS = "_Buyer Address";
-        public const string COL_ADPTR_BUYER_ADDRESS2 = "_Buyer Address2";
-        public const string COL_ADPTR_BUYER_CITY = "_Buyer City";
-        public const string COL_ADPTR_BUYER_STATE = "_Buyer State";
-        public const string COL_ADPTR_BUYER_ZIP = "_Buyer ZIP";
-        public const string COL_ADPTR_BUYER_COUNTRY = "_Buyer Country";
 
         /// <summary>
         /// Error codes follow (ordinal + 1) * 100 + suffix. For a column at ordinal 14 this gives

@@ -6,7 +6,6 @@
  * class holds two tables, one for the rows as read and one for the adapted rows, plus two
  * column-count limits.
  */
-using Prinotra.Ixmedor.DataSource.Internal;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

@@ -6,8 +6,6 @@
  * closing date parts, totals and expected count live in fields and start at their defaults. Two
  * nested wrappers expose the child list by calling back into the owning form.
  */
-using Prinotra.Ixmedor.BusinessObject;
-using Prinotra.Ixmedor.DataSource.Internal;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -150,6 +148,21 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         public void Update()
         {
             
+        }
+
+        public void Save()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Clone(IBusinessObject businessObject)
+        {
+            throw new NotImplementedException();
         }
 
         #endregion

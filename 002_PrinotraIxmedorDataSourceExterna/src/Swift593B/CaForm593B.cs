@@ -6,8 +6,6 @@
  * type and ownership percentage use row 0 instead, so all forms built from one table read and
  * write the same cells for these.
  */
-using Prinotra.Ixmedor.BusinessObject;
-using Prinotra.Ixmedor.DataSource.Internal;
 using System;
 using System.Data;
 
@@ -68,7 +66,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_NUMBER] = value; }
         }
 
-        public global::Prinotra.Ixmedor.BusinessObject.CaCounty ParcelCounty
+        public global::Prinotra.Ixmedor.DataSource.CaCounty ParcelCounty
         {
             get
             {
@@ -116,7 +114,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         }
 
-        public global::Prinotra.Ixmedor.BusinessObject.RePaymentType PaymentType
+        public global::Prinotra.Ixmedor.DataSource.RePaymentType PaymentType
         {
             get
             {
@@ -134,7 +132,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE] = value; }
         }
 
-        public global::Prinotra.Ixmedor.BusinessObject.ReWithholdingRate WithholdingRate
+        public global::Prinotra.Ixmedor.DataSource.ReWithholdingRate WithholdingRate
         {
             get
             {
@@ -211,6 +209,21 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         public void Update()
         {
             
+        }
+
+        public void Save()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Clone(IBusinessObject businessObject)
+        {
+            throw new NotImplementedException();
         }
 
         #endregion

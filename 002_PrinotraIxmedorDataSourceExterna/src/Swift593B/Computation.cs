@@ -5,8 +5,6 @@
  * the cell. Nothing is cached, so a change made to the row through any other object sharing the
  * table shows on the next read, and nothing needs saving afterwards.
  */
-using Prinotra.Ixmedor.BusinessObject;
-using Prinotra.Ixmedor.DataSource.Internal;
 using System.Data;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B

@@ -154,6 +154,21 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         public void Update()
         {
         }
+
+        public void Save()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Clone(IBusinessObject businessObject)
+        {
+            throw new NotImplementedException();
+        }
         #endregion
     }
 }
