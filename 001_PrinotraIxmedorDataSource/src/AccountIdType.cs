@@ -22,7 +22,8 @@ namespace Prinotra.Ixmedor.DataSource
             [Description("TPID")] Tpid = 4,
             [Description("Unknown")] Unknown = 5,
             [Description("None")] None = 6,
-            [Description("ITIN")] Itin = 7
+            [Description("ITIN")] Itin = 7,
+            [Description("SOSL")] Sosl = 8
         }
     }
 }

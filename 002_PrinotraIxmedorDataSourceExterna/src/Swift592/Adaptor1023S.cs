@@ -2678,7 +2678,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         /// </summary>
         /// <param name="s">The currency string to parse.</param>
         /// <returns>Decimal representation of the currency string.</returns>
-        private static decimal ParseCurrency(String s)
+        internal static decimal ParseCurrency(String s)
         {
             // Removes only a leading $ and every comma, then parses the rest. For example,
             // "$1,234.50" gives 1234.50. Callers pass only empty text or values that matched an

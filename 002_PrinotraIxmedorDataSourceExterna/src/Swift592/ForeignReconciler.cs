@@ -512,9 +512,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 int message2521 = badValueCompositeCode + 21;
 
                 // Reads the submitted amount from the first row as text, because the form field
-                // has been overwritten. An empty string, which is also what DBNull converts to, is
-                // read as 0.00, and text that decimal.Parse cannot read throws.
-                decimal? foreignOverpayment = decimal.Parse(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Overpayment"].ToString() ==string.Empty ? "0.00" : foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Overpayment"].ToString());
+                // has been overwritten, as the adaptor reads currency: a leading $ and commas are
+                // dropped, and an empty string, which is also what DBNull converts to, is 0.00.
+                decimal? foreignOverpayment = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Overpayment"].ToString());
 
                 // Both texts quote the submitted figure, the calculated overpayment kept on the
                 // reconciler, and the value now on the form.
@@ -646,7 +646,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
             public override void Evaluate(ForeignReconciler foreignReconciler)
             {
-                log.Info(string.Format("The CaForm592 Refund is [{0}]", foreignReconciler.CaForm592.ForeignOverPayment));
+                log.Info(string.Format("The CaForm592 Refund is [{0}]", foreignReconciler.CaForm592.ForeignRefund));
 
                 ReconcilerState reconcilerState;
 
@@ -704,9 +704,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 //2622, by convention
                 int message2623 = badValueCompositeCode + 22;
 
-                // Same reading rule as in Message2521: empty or DBNull is 0.00, and unreadable
-                // text throws.
-                decimal? foreignCreditToNextYear = decimal.Parse(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString() ==string.Empty ? "0.00" : foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
+                // Same reading rule as in Message2521: read as currency, empty or DBNull as 0.00.
+                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
 
                 // Quotes the overpayment on the form, the submitted credit and the new credit.
                 foreignReconciler.Adaptor.Results.Add(new ValidationResult(
@@ -777,7 +776,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Submitted credit taken from the original data table before the form field is
                 // overwritten below; same empty and DBNull rule as the other message steps.
-                decimal? foreignCreditToNextYear = decimal.Parse(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString() ==string.Empty ? "0.00" : foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
+                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
 
                 //set the value before posting the validation messages
                 foreignReconciler.CaForm592.ForeignCreditToNextYear = foreignReconciler.CaForm592.ForeignOverPayment;
@@ -920,7 +919,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Submitted refund read back from the first row with the same empty and DBNull
                 // rule; the form already holds the calculated refund.
-                decimal? foreignRefund = decimal.Parse(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString()==string.Empty ? "0.00" : foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
+                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
 
                 // The calculated refund is quoted twice, once without number formatting.
                 foreignReconciler.Adaptor.Results.Add(new ValidationResult(
@@ -983,9 +982,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 //2724, by convention
                 int message2724 = badValueCompositeCode + 24;
 
-                // Same reading rule as the other message steps: empty or DBNull is 0.00, and
-                // unreadable text throws.
-                decimal? foreignRefund = decimal.Parse(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString()==string.Empty ? "0.00" : foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
+                // Same reading rule as the other message steps: read as currency, empty or DBNull
+                // as 0.00.
+                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
 
                 // The calculated refund is quoted first and again as the changed value, with the
                 // submitted refund between them.
