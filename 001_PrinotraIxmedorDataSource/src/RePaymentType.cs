@@ -1,6 +1,6 @@
 /*
  * Lists the kinds of payment a real estate withholding record is based on, used by
- * ICaForm593B.PaymentType, numbered from Boot at 1 to SalePrice at 5.
+ * ICaForm593B.PaymentType, numbered from Boot at 1 to CashPoor at 6.
  */
 using System.ComponentModel;
 using Prinotra.Ixmedor.Utilities.Enumeration;
@@ -33,7 +33,8 @@ namespace Prinotra.Ixmedor.DataSource
             [Description("Exchange")] FailedExchange,
             [Description("Installment")] Installment,
             [Description("NetGain")] NetGain,
-            [Description("Sale")] SalePrice
+            [Description("Sale")] SalePrice,
+            [Description("Cash Poor")] CashPoor
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Prinotra.Ixmedor.DataSource
         /// <summary>
         /// The implicit numbers run from 1 to 6. BankAndFinancialCorp is then pinned at 8, so no
         /// member has 7, and SCorporations2009, FinancialSCorporation2009 and Reduced become 9, 10
-        /// and 11.
+        /// and 11; the 2015 rates follow at 12 to 14.
         /// </summary>
         public enum Values
         {
@@ -40,7 +40,10 @@ namespace Prinotra.Ixmedor.DataSource
             [Description(".1084")] BankAndFinancialCorp = 8,
             [Description(".1105")] SCorporations2009,
             [Description(".1305")] FinancialSCorporation2009,
-            [Description("Reduced")] Reduced
+            [Description("Reduced")] Reduced,
+            [Description(".123")] IndividualsAndNonCaPartnerships2015,
+            [Description(".138")] Scorporation2015,
+            [Description(".158")] FinancialSCorporation2015
         }
     }
 }

@@ -414,6 +414,12 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             AdaptColumn(1, COL_1023R_WITHHOLDING_CALCULATION, COL_ADPTR_WITHHOLDING_CALCULATION);
                                             AdaptColumn(1, COL_1023R_TOTAL_SALES_PRICE, COL_ADPTR_TOTAL_SALES_PRICE);
                                             AdaptColumn(1, COL_1023R_OWNERSHIP_PERCENTAGE, COL_ADPTR_OWNERSHIP_PERCENTAGE);
+                                            AdaptColumn(1, COL_1023R_AMOUNT_WITHHELD, COL_ADPTR_AMOUNT_WITHHELD);
+                                            AdaptColumn(1, COL_1023R_AMT_SHLDVE_BEEN_WITHHELD, COL_ADPTR_AMT_SHLDVE_BEEN_WITHHELD);
+                                            AdaptColumn(1, COL_1023R_EXEMPTION_STATUS, COL_ADPTR_EXEMPTION_STATUS);
+                                            AdaptColumn(1, COL_1023R_EXEMPTION_TYPE, COL_ADPTR_EXEMPTION_TYPE);
+                                            AdaptColumn(1, COL_1023R_SELLER_TRUST_TYPE, COL_ADPTR_SELLER_TRUST_TYPE);
+                                            AdaptColumn(0, COL_1023R_REMITTER_ENTITY_TYPE, COL_ADPTR_REMITTER_ENTITY_TYPE);
                                             AdaptColumn(1, COL_1023R_SELLING_EXPENSES, COL_ADPTR_SELLING_EXPENSES);
                                             AdaptColumn(1, COL_1023R_PAID_POINTS, COL_ADPTR_PAID_POINTS);
                                             AdaptColumn(1, COL_1023R_DEPRECIATION, COL_ADPTR_DEPRECIATION);
@@ -449,6 +455,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             // removed.
                                             CheckFormSingleTaxYear();
                                             DeleteOtherNameSpouses();
+                                            // Added only now, so the steps above still count the
+                                            // 593COM columns.
+                                            AdaptComputedColumns();
                                             // Dropping and then renaming the columns must stay the
                                             // final two steps, after every copy has read its
                                             // source column.

@@ -502,6 +502,52 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             }
         }
 
+        /// <summary>
+        /// Adds the computed columns, which have no source heading, and fills them for each seller
+        /// row from its adapted amounts (a blank amount counts as 0) in the order of the form's
+        /// computation lines. The Alt WH Calc Amt applies a gain rate, any rate but .0333, to a
+        /// gain. The 593COM layout has no parcel number, county or property city, so those
+        /// columns are added empty.
+        /// </summary>
+        private void AdaptComputedColumns()
+        {
+            foreach (string columnName in new string[] { COL_ADPTR_PARCEL_NUMBER, COL_ADPTR_PARCEL_COUNTY, COL_ADPTR_PROPERTY_CITY,
+                COL_ADPTR_AMT_REALIZED, COL_ADPTR_TOTAL_DECREASES, COL_ADPTR_TENTATIVE_BASIS, COL_ADPTR_TOTAL_INCREASES_TO_BASIS,
+                COL_ADPTR_ADJUSTED_BASIS, COL_ADPTR_TOTAL_BASIS, COL_ADPTR_ESTIMATED_GAIN_LOSS, COL_ADPTR_ALT_WH_CALC_AMT })
+            {
+                _AdaptedDataTable.Columns.Add(columnName, typeof(string));
+            }
+
+            for (int i = 1; i < _AdaptedDataTable.Rows.Count; i++)
+            {
+                DataRow row = _AdaptedDataTable.Rows[i];
+                decimal amtRealized = Amount(row, COL_ADPTR_TOTAL_SALES_PRICE) - Amount(row, COL_ADPTR_SELLING_EXPENSES);
+                decimal totalDecreases = Amount(row, COL_ADPTR_PAID_POINTS) + Amount(row, COL_ADPTR_DEPRECIATION) + Amount(row, COL_ADPTR_DECREASE_TO_BASIS);
+                decimal tentativeBasis = Amount(row, COL_ADPTR_PURCHASE_PRICE) - totalDecreases;
+                decimal totalIncreasesToBasis = Amount(row, COL_ADPTR_COST_ADDITIONS_IMPROVE) + Amount(row, COL_ADPTR_OTHER_INCREASES_TO_BASIS);
+                decimal adjustedBasis = tentativeBasis + totalIncreasesToBasis;
+                decimal totalBasis = adjustedBasis + Amount(row, COL_ADPTR_PASSIVE_ACTIVITY_LOSSES);
+                decimal estimatedGainLoss = amtRealized - totalBasis;
+                decimal rate;
+                bool isGainRate = decimal.TryParse(row[COL_ADPTR_WITHHOLDING_CALCULATION].ToString(), out rate) && rate != .0333M;
+
+                row[COL_ADPTR_AMT_REALIZED] = amtRealized;
+                row[COL_ADPTR_TOTAL_DECREASES] = totalDecreases;
+                row[COL_ADPTR_TENTATIVE_BASIS] = tentativeBasis;
+                row[COL_ADPTR_TOTAL_INCREASES_TO_BASIS] = totalIncreasesToBasis;
+                row[COL_ADPTR_ADJUSTED_BASIS] = adjustedBasis;
+                row[COL_ADPTR_TOTAL_BASIS] = totalBasis;
+                row[COL_ADPTR_ESTIMATED_GAIN_LOSS] = estimatedGainLoss;
+                row[COL_ADPTR_ALT_WH_CALC_AMT] = isGainRate ? Math.Max(estimatedGainLoss, 0.00M) * rate : 0.00M;
+            }
+        }
+
+        private static decimal Amount(DataRow row, string columnName)
+        {
+            string amount = row[columnName].ToString();
+            return amount == string.Empty ? 0.00M : decimal.Parse(amount);
+        }
+
         private void AdaptAddressColumns()
         {
             // The loop starts at row 0, so the agent row's address is cleaned too.

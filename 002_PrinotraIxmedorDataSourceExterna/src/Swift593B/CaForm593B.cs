@@ -3,8 +3,7 @@
  * the seller and spouse accounts are plain fields set by whoever builds it. Most getters look up a
  * column in this form's own row and convert its text, returning null for blank lookup-type cells
  * and throwing on blank date or amount cells. Tax year, exemption status, exemption type, trust
- * type and ownership percentage use row 0 instead, so all forms built from one table read and
- * write the same cells for these.
+ * type and ownership percentage are the seller row's own values too.
  */
 using System;
 using System.Data;
@@ -161,43 +160,39 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         public string TaxYear
         {
-            // Uses row 0, not _Row: when the first row is the agent row, every form reads the
-            // agent row's tax year, and setting it on one form changes it for all.
-            get{ return _SwiftDataTable.Rows[0][COL_SWIFT_TAX_YEAR].ToString(); }
-            set{_SwiftDataTable.Rows[0][COL_SWIFT_TAX_YEAR] = value;}
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_TAX_YEAR].ToString(); }
+            set{_SwiftDataTable.Rows[_Row][COL_SWIFT_TAX_YEAR] = value;}
         }
 
         public string ExemptionStatus
         {
-            get { return _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_STATUS].ToString(); }
-            set { _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_STATUS] = value; }
+            get { return _SwiftDataTable.Rows[_Row][COL_SWIFT_EXEMPTION_STATUS].ToString(); }
+            set { _SwiftDataTable.Rows[_Row][COL_SWIFT_EXEMPTION_STATUS] = value; }
         }
 
         public string ExemptionType
         {
-            get { return _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_TYPE].ToString(); }
-            set { _SwiftDataTable.Rows[0][COL_SWIFT_EXEMPTION_TYPE] = value; }
+            get { return _SwiftDataTable.Rows[_Row][COL_SWIFT_EXEMPTION_TYPE].ToString(); }
+            set { _SwiftDataTable.Rows[_Row][COL_SWIFT_EXEMPTION_TYPE] = value; }
         }
 
         public string TrustType
         {
-            get { return _SwiftDataTable.Rows[0][COL_SWIFT_TRUST_TYPE].ToString(); }
-            set { _SwiftDataTable.Rows[0][COL_SWIFT_TRUST_TYPE] = value; }
+            get { return _SwiftDataTable.Rows[_Row][COL_SWIFT_TRUST_TYPE].ToString(); }
+            set { _SwiftDataTable.Rows[_Row][COL_SWIFT_TRUST_TYPE] = value; }
         }
 
         public decimal TotalSalesPrice
         {
-            // Uses this form's own row, unlike the surrounding properties that read row 0.
             get { return decimal.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_TOTAL_SALES_PRICE].ToString()); }
             set { _SwiftDataTable.Rows[_Row][COL_SWIFT_TOTAL_SALES_PRICE] = value; }
         }
 
         public string OwnershipPercentage
         {
-            // Stays text, so a blank cell returns an empty string; the value is shared through row
-            // 0, like the exemption fields.
-            get{ return _SwiftDataTable.Rows[0][COL_SWIFT_OWNERSHIP_PERCENTAGE].ToString(); }
-            set{ _SwiftDataTable.Rows[0][COL_SWIFT_OWNERSHIP_PERCENTAGE] = value; }
+            // Stays text, so a blank cell returns an empty string.
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_OWNERSHIP_PERCENTAGE].ToString(); }
+            set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_OWNERSHIP_PERCENTAGE] = value; }
         }
 
         #region IBusinessObject Members
