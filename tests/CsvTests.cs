@@ -57,6 +57,8 @@ namespace Prinotra.Ixmedor.DataSource.Tests
             Assert.Throws<InvalidBusinessObjectKeyException>(() => factory.Get<PrimaryAccount>("1"));
             Assert.Throws<BusinessObjectDoesNotExistException>(() => factory.Get<Missing>(7));
             Assert.Throws<BusinessObjectDoesNotExistException>(() => ((IBusinessObjectFactory)factory).Get<Missing>(7));
+            // Any other failure of the object's constructor reaches the caller too.
+            Assert.Throws<IndexOutOfRangeException>(() => ((IBusinessObjectFactory)factory).Get<CaForm592>(0));
             Assert.Throws<NotSupportedException>(() => factory.New<PrimaryAccount>());
             Assert.Throws<NotSupportedException>(() => factory.Commit());
         }

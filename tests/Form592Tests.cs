@@ -105,6 +105,29 @@ namespace Prinotra.Ixmedor.DataSource.Tests
         }
 
         [Fact]
+        public void PayeeRowsWithoutATaxYearAreReported()
+        {
+            DataTable table = TestData.Table("domestic592.csv");
+            table.Rows[1]["Tax Year"] = "";
+            table.Rows[2]["Tax Year"] = "";
+            ValidationResultCollection results = _Adaptor.Adapt(table).ValidationResults;
+
+            Assert.NotNull(results.Result(3, 2, 212, ValidationResultState.ERROR));
+            Assert.NotNull(results.Result(4, 2, 212, ValidationResultState.ERROR));
+        }
+
+        [Fact]
+        public void SlipListsEachIncomeTypeOfItsRow()
+        {
+            DataTable adapted = _Adaptor.Adapt(TestData.Table("domestic592.csv")).DataTable;
+            adapted.Rows[1]["IncomeType"] = "Independent Contractor;Trust";
+            CaForm592B slip = new DataTableBusinessObjectFactory(adapted).Get<CaForm592B>(1);
+
+            Assert.Equal(new Enum[] { Prinotra.Ixmedor.DataSource.IncomeType592B.Values.IndependentContractor, Prinotra.Ixmedor.DataSource.IncomeType592B.Values.Trust },
+                slip.IncomeTypes.ConvertAll(type => type.Value));
+        }
+
+        [Fact]
         public void NearMissIncomeTypeIsCorrectedWithAWarning()
         {
             DataTable table = TestData.Table("domestic592.csv");

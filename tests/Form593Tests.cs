@@ -101,6 +101,51 @@ namespace Prinotra.Ixmedor.DataSource.Tests
         }
 
         [Fact]
+        public void SellerExemptInFullIsRead()
+        {
+            DataTable table = TestData.Table("com593.csv");
+            table.Rows[2]["Exemption Status"] = "Full";
+            table.Rows[2]["Exemption Type"] = "PrincipalResidence";
+            table.Rows[2]["Amount Withheld"] = "";
+            table.Rows[2]["Closing Date"] = "";
+            CaForm593 form = Form(_Adaptor.Adapt(table));
+
+            Assert.Null(form.CaForm593B[1].ClosingDate);
+            Assert.Equal(0.00M, form.CaForm593B[1].TaxWithheld);
+            Assert.Equal(15375.00M, _Adaptor.BalanceDue);
+        }
+
+        [Fact]
+        public void CashPoorIsRejectedOnItsOwnRowOnly()
+        {
+            DataTable table = TestData.Table("com593.csv");
+            for (int i = 1; i < table.Rows.Count; i++)
+            {
+                table.Rows[i]["Tax Year"] = "2021";
+                table.Rows[i]["Closing Date"] = table.Rows[i]["Closing Date"].ToString().Replace("2024", "2021");
+            }
+            table.Rows[1]["Transaction Type"] = "Cash Poor";
+            table.Rows[2]["Transaction Type"] = "Barter";
+            ValidationResultCollection results = _Adaptor.Adapt(table).ValidationResults;
+
+            Assert.NotNull(results.Result(3, 31, 3104, ValidationResultState.ERROR));
+            // The next row still gets the default payment type.
+            Assert.NotNull(results.Result(4, 31, 3105, ValidationResultState.ERROR));
+        }
+
+        [Fact]
+        public void SpouseNameFindingFollowingARejectedSpouseIdTypeKeepsItsCode()
+        {
+            DataTable table = TestData.Table("c593.csv");
+            table.Rows[1]["Spouse/RDP ID Type"] = "FEIN";
+            table.Rows[2]["Spouse/RDP First Name"] = "Max";
+            ValidationResultCollection results = _Adaptor.Adapt(table).ValidationResults;
+
+            Assert.NotNull(results.Result(3, 11, 1126, ValidationResultState.ERROR));
+            Assert.NotNull(results.Result(4, 12, 1224, ValidationResultState.ERROR));
+        }
+
+        [Fact]
         public void WrongColumnCountGivesAFileFinding()
         {
             DataTable table = TestData.Table("com593.csv");

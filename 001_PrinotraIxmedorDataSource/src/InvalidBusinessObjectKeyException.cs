@@ -12,10 +12,9 @@ namespace Prinotra.Ixmedor.DataSource
         public InvalidBusinessObjectKeyException(Type businessObjectType, Type businessObjectKeyType)
             : base(String.Format("An object of type [{0}] is not a valid key for a business object of type [{1}].", businessObjectKeyType, businessObjectType)) {}
         /// <summary>
-        /// The text goes through String.Format with no arguments, so literal braces must be
-        /// doubled; a lone brace throws FormatException.
+        /// The text is the message as given, braces included.
         /// </summary>
         public InvalidBusinessObjectKeyException(string message)
-            : base(String.Format(message)) { }
+            : base(message) { }
     }
 }

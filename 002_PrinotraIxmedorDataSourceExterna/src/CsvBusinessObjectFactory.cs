@@ -17,8 +17,10 @@ namespace Prinotra.Ixmedor.DataSource.External
 		#region Constructors
 		public CsvBusinessObjectFactory(string path)
 		{
-			StreamReader reader = new StreamReader(path);
-			_DataTable = Parser.Parse(reader);
+			using (StreamReader reader = new StreamReader(path))
+			{
+				_DataTable = Parser.Parse(reader);
+			}
 
 		} //CsvBusinessObjectFactory
 

@@ -80,14 +80,10 @@ namespace Prinotra.Ixmedor.DataSource.External
 			}
 			catch (TargetInvocationException e)
 			{
-				// Only a does-not-exist failure is rethrown here; any other inner exception is
-				// dropped, and the method returns the default value (null for reference types).
+				// The constructor's own failure, a does-not-exist one included, reaches the caller.
 				if (e.InnerException != null)
 				{
-					if (e.InnerException is BusinessObjectDoesNotExistException)
-					{
-						throw e.InnerException;
-					}
+					throw e.InnerException;
 				}
 			}
 			
@@ -119,8 +115,8 @@ namespace Prinotra.Ixmedor.DataSource.External
 			{
 				if (e.InnerException != null)
 				{
-					// Unlike the array overload, every inner exception from the constructor is
-					// rethrown, not only does-not-exist.
+					// As in the array overload, every inner exception from the constructor is
+					// rethrown.
 					throw e.InnerException;
 				}
 			}

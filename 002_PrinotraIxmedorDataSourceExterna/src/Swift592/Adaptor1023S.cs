@@ -494,11 +494,11 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             // strips them later.
             CheckFieldSpecification(0, COL_1023S_ADDRESS_LINE1, COL_ADPTR_ADDRESS_LINE1_MAX_LENGTH, new Regex("^[0-9A-Za-z ÄäßÖöÜü#/\\-,`'\\.]*$"), false, false);
             CheckFieldSpecification(0, COL_1023S_ADDRESS_LINE2, COL_ADPTR_ADDRESS_LINE2_MAX_LENGTH, new Regex("^[0-9A-Za-z ÄäßÖöÜü#/\\-,`'\\.]*$"), false, false);
-            CheckFieldSpecification(0, COL_1023S_CITY, COL_ADPTR_CITY_MAX_LENGTH, new Regex("^[A-z0-9 \\-ÄäßÖöÜü]*$"));
+            CheckFieldSpecification(0, COL_1023S_CITY, COL_ADPTR_CITY_MAX_LENGTH, new Regex("^[A-Za-z0-9 \\-ÄäßÖöÜü]*$"));
             // The letter check comes first. The exact AccountUsState lookup on the next line has
             // no default: an unmatched state gets error 1304 and is emptied rather than wrapped. A
             // matched state is replaced by the enum's Value, not its Name.
-            CheckFieldSpecification(0, COL_1023S_STATE, new Regex("^[A-z ]*$"));
+            CheckFieldSpecification(0, COL_1023S_STATE, new Regex("^[A-Za-z ]*$"));
             CheckFieldSpecification(0, COL_1023S_STATE, typeof(AccountUsState), null);
             // The ranges {0,5} and {0,4} let an empty ZIP pass. Errors here are 1403 and 1503, and
             // a failing value is wrapped.
@@ -506,7 +506,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             CheckFieldSpecification(0, COL_1023S_ZIP4, new Regex(@"^[0-9]{0,4}$"));
             // Country is checked after SetDefault, so an empty country has already become "USA" by
             // this point.
-            CheckFieldSpecification(0, COL_1023S_COUNTRY, COL_ADPTR_COUNTRY_MAX_LENGTH, new Regex("^[A-z0-9 ÄäßÖöÜü]*$"), false, false);
+            CheckFieldSpecification(0, COL_1023S_COUNTRY, COL_ADPTR_COUNTRY_MAX_LENGTH, new Regex("^[A-Za-z0-9 ÄäßÖöÜü]*$"), false, false);
             // Runs only on domestic forms and only on the agent row. Because blankWarning is true,
             // an empty value still goes through the lookup instead of being skipped. The failure
             // message then changes to the empty-field wording, as shown in the enum overload.
@@ -1005,7 +1005,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                     // Do nothing, skip to next row.
                     continue;
                 }
-                else if (Int32.Parse(_AdaptedDataTable.Rows[row][COL_ADPTR_TAX_YEAR].ToString()) <= 2021 && (
+                // A row left without a year (error 212 or 203) takes neither rule set below.
+                else if (Int32.TryParse(_AdaptedDataTable.Rows[row][COL_ADPTR_TAX_YEAR].ToString(), out int taxYear) && taxYear <= 2021 && (
                 ((idNumberLength != 0) && (idNumberLength <= 6 || idNumberLength == 8 || idNumberLength == 10 || idNumberLength == 11) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.Unknown.ToString().ToUpper())) ||
                 ((idNumberLength == CACORP_LEN) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.CaCorp.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.Unknown.ToString().ToUpper())) ||
                 ((idNumberLength == TPID_LEN) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.SSN.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.ITIN.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.Unknown.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.FEIN.ToString().ToUpper())) ||
@@ -1053,7 +1054,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                             unknown.Value.ToString();
                     }
                 }//before 2022
-                else if (Int32.Parse(_AdaptedDataTable.Rows[row][COL_ADPTR_TAX_YEAR].ToString()) > 2021 && (
+                else if (taxYear > 2021 && (
                 ((idNumberLength != 0) && (idNumberLength <= 6 || idNumberLength == 8 || idNumberLength == 10 || idNumberLength == 11) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.Unknown.ToString().ToUpper())) ||
                 ((idNumberLength == CACORP_LEN) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.CaCorp.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.SOSL.ToString().ToUpper()) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() != IdType.Values.None.ToString().ToUpper())) ||
                 ((idNumberLength == CACORP_LEN) && (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() == IdType.Values.FEIN.ToString().ToUpper())) ||
@@ -1199,7 +1200,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                             // Both branches apply the same test: CACORP, FEIN and SOSL are
                             // rejected for an individual with 526. The test is skipped when ID
                             // Type is wrapped, because that cell already carries its own error.
-                            if (Int32.Parse(_AdaptedDataTable.Rows[row][COL_ADPTR_TAX_YEAR].ToString()) <= 2021)
+                            if (Int32.TryParse(_AdaptedDataTable.Rows[row][COL_ADPTR_TAX_YEAR].ToString(), out int taxYear) && taxYear <= 2021)
                             {
                                 if (((_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper() == IdType.Values.CaCorp.ToString().ToUpper())
                                     || (_AdaptedDataTable.Rows[row][COL_1023S_ID_TYPE].ToString().ToUpper()

@@ -1,7 +1,7 @@
 /*
  * Represents one payee slip taken from a single row of the SWIFT table, keeping a reference to the
- * table and that row's index. The constructor reads the row's IncomeType cell as one value, either
- * recognized or stored as Other together with its raw text. The amount getters parse the slip's
+ * table and that row's index. The constructor reads each semicolon-separated value of the row's
+ * IncomeType cell, either recognized or stored as Other together with its raw text. The amount getters parse the slip's
  * own row on each call, while TaxYear comes from row 0. Payee is not read here; the owning
  * CaForm592 assigns it.
  */
@@ -41,22 +41,24 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             this._SwiftDataTable = dataTable;
             _Row = key;
 
-            // Unlike CaForm592, the text is not split on semicolons, so "A;B" is matched as one
-            // name; if it is not recognized it becomes a single Other entry, and OtherIncomeType
-            // holds all of "A;B".
+            // As in CaForm592, the text is split on semicolons, so "A;B" gives one entry each;
+            // an entry that is not recognized becomes Other, and OtherIncomeType holds its text.
             string incomeTypeText = _SwiftDataTable.Rows[_Row]["IncomeType"].ToString();
             if (incomeTypeText != String.Empty)
             {
-                // Match is given Prinotra.Ixmedor.DataSource.IncomeType592B by full name, the same
-                // type the list holds.
-                if (Utilities.Enumeration.ANameableEnum.Match(typeof(Prinotra.Ixmedor.DataSource.IncomeType592B), incomeTypeText, 1f) != null)
+                foreach (string incomeType in incomeTypeText.Split(';'))
                 {
-                    _IncomeTypes.Add(new Prinotra.Ixmedor.DataSource.IncomeType592B(incomeTypeText));
-                }
-                else
-                {
-                    _IncomeTypes.Add(new Prinotra.Ixmedor.DataSource.IncomeType592B(Prinotra.Ixmedor.DataSource.IncomeType592B.Values.Other));
-                    this._OtherIncomeType = new OtherIncomeType(incomeTypeText);
+                    // Match is given Prinotra.Ixmedor.DataSource.IncomeType592B by full name, the
+                    // same type the list holds.
+                    if (Utilities.Enumeration.ANameableEnum.Match(typeof(Prinotra.Ixmedor.DataSource.IncomeType592B), incomeType, 1f) != null)
+                    {
+                        _IncomeTypes.Add(new Prinotra.Ixmedor.DataSource.IncomeType592B(incomeType));
+                    }
+                    else
+                    {
+                        _IncomeTypes.Add(new Prinotra.Ixmedor.DataSource.IncomeType592B(Prinotra.Ixmedor.DataSource.IncomeType592B.Values.Other));
+                        this._OtherIncomeType = new OtherIncomeType(incomeType);
+                    }
                 }
             }
         }

@@ -143,9 +143,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_ID_NUMBER, default(int?), new Regex("^[0-9]{0,9}$"));
                                             CheckFieldSpecification(0, COL_1023R_SPOUSE_RDP_ID_TYPE, new Regex("^[A-Za-z ]*$"));
                                             CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_ID_TYPE, typeof(IdType), IdType.Values.Unknown, 0.85f, 3);
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_FIRST_NAME, 11, new Regex("^[A-z \\-]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_MIDDLE_INITIAL, 1, new Regex("^[A-z]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_LAST_NAME, 17, new Regex("^[A-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_FIRST_NAME, 11, new Regex("^[A-Za-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_MIDDLE_INITIAL, 1, new Regex("^[A-Za-z]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_LAST_NAME, 17, new Regex("^[A-Za-z \\-]*$"));
                                             CheckFieldSpecification(0, COL_1023R_ADDRESS_LINE1, 30, new Regex("^[0-9A-Za-z #/\\-,`'\\.]*$"));
                                             CheckFieldSpecification(0, COL_1023R_ADDRESS_LINE2, 30, new Regex("^[0-9A-Za-z #/\\-,`'\\.]*$"));
                                             CheckFieldSpecification(0, COL_1023R_CITY, 17, new Regex("^[A-Za-z0-9 \\-]*$"));
@@ -290,9 +290,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_ID_NUMBER, default(int?), new Regex("^[0-9]{0,9}$"));
                                             CheckFieldSpecification(0, COL_1023R_SPOUSE_RDP_ID_TYPE, new Regex("^[A-Za-z ]*$"));
                                             CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_ID_TYPE, typeof(IdType), IdType.Values.Unknown, 0.85f, 3);
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_FIRST_NAME, 11, new Regex("^[A-z \\-]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_MIDDLE_INITIAL, 1, new Regex("^[A-z]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_LAST_NAME, 17, new Regex("^[A-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_FIRST_NAME, 11, new Regex("^[A-Za-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_MIDDLE_INITIAL, 1, new Regex("^[A-Za-z]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_SPOUSE_RDP_LAST_NAME, 17, new Regex("^[A-Za-z \\-]*$"));
                                             CheckFieldSpecification(0, COL_1023R_ADDRESS_LINE1, 30, new Regex("^[0-9A-Za-z #/\\-,`'\\.]*$"));
                                             CheckFieldSpecification(0, COL_1023R_ADDRESS_LINE2, 30, new Regex("^[0-9A-Za-z #/\\-,`'\\.]*$"));
                                             CheckFieldSpecification(0, COL_1023R_CITY, 17, new Regex("^[A-Za-z0-9 \\-]*$"));
@@ -368,9 +368,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             CheckFieldSpecification(1, COL_1023R_BUYER_STATE, typeof(AccountUsState));
                                             CheckFieldSpecification(1, COL_1023R_BUYER_ZIP, new Regex("^[0-9]{0,5}$"));
                                             CheckFieldSpecification(1, COL_1023R_BUYER_COUNTRY, 22, new Regex("^[A-Za-z0-9 ]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_FIRST_NAME, 11, new Regex("^[A-z \\-]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_MI, 1, new Regex("^[A-z]*$"));
-                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_LAST_NAME, 17, new Regex("^[A-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_FIRST_NAME, 11, new Regex("^[A-Za-z \\-]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_MI, 1, new Regex("^[A-Za-z]*$"));
+                                            CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_LAST_NAME, 17, new Regex("^[A-Za-z \\-]*$"));
                                             SetDefault(1, COL_1023R_BUYER_SPOUSE_ID_TYPE, new IdType(IdType.Values.None).Name);
                                             CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_ID_TYPE, new Regex("^[A-Za-z ]*$"));
                                             CheckFieldSpecification(1, COL_1023R_BUYER_SPOUSE_ID_TYPE, typeof(IdType), IdType.Values.Unknown, 0.85f, 3);

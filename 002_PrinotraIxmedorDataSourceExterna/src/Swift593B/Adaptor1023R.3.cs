@@ -152,10 +152,10 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private bool CheckBalanceDueSpecification()
         {
-            // Matches an empty string or up to ten digits, a dot and exactly two decimals, e.g.
-            // "1500.00" passes but "1500" and "1500.5" do not. Because the same pattern is used
-            // for the total, it also acts as the upper limit.
-            Regex RegularExDataWithTwoDecimals = new Regex(@"^(|[0-9]{0,10}\.[0-9]{2})$");
+            // Matches an empty string or up to ten digits with an optional dot and one or two
+            // decimals, the forms the field check accepts, e.g. "1500.00", "1500" and "1500.5".
+            // Because the same pattern is used for the total, it also acts as the upper limit.
+            Regex RegularExDataWithTwoDecimals = new Regex(@"^(|[0-9]{0,10}(\.[0-9]{1,2})?)$");
 
             // Starts at 0.00 (scale 2) so the total always prints with two decimals and can be
             // tested with the same pattern. Decimal addition keeps the larger scale, so 0.00 +
@@ -173,7 +173,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 {
                     
                     // Parsing happens only after the pattern match, so decimal.Parse always sees
-                    // digits with a dot and two decimals.
+                    // digits with at most two decimals.
                     if (RegularExDataWithTwoDecimals.IsMatch(_AdaptedDataTable.Rows[i][COL_1023R_AMOUNT_WITHHELD].ToString()))
                         dBalanceDue += decimal.Parse(_AdaptedDataTable.Rows[i][COL_1023R_AMOUNT_WITHHELD].ToString());
                     

@@ -562,9 +562,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         && (taxYear < 2020 ||
                         taxYear >= 2020 && !(this._AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS)))
                     {
-                        id = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 20;
+                        var typeId = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 20;
                         this._Results.Add(new ValidationResult(
-                         id + 6,
+                         typeId + 6,
                          ValidationResultState.ERROR,
                          COL_1023R_SPOUSE_RDP_ID_TYPE,
                          j + 2,
@@ -572,9 +572,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     }else if (this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "CACORP" ||
                         this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "FEIN" || this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "SOSL")
                     {
-                        id = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 26;
+                        var typeId = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 26;
                         this._Results.Add(new ValidationResult(
-                         id,
+                         typeId,
                          ValidationResultState.ERROR,
                          COL_1023R_SPOUSE_RDP_ID_TYPE,
                          j + 2,

@@ -44,11 +44,13 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             }
             
             Boolean similar = false;
+            System.Enum givenDefault = defaultEnum;
             for (Int32 i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++)
             {
-                // Reset on every row, so a similar-match warning is never carried over from the
-                // previous row.
+                // Reset on every row, so neither a similar-match warning nor a default cleared
+                // below is carried over from the previous row.
                 similar = false;
+                defaultEnum = givenDefault;
                 // Cells already failed by an earlier check are left untouched and produce no
                 // second result.
                 if (IsFieldInError(columnName, i)) continue;
@@ -120,8 +122,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         if (offsetEnum.ToString().ToUpper() == "CASHPOOR")
                         {
                             offsetEnum = null;
-                            // defaultEnum is a method parameter, so clearing it here also leaves
-                            // every later row of this call without a default.
+                            // Cleared for this row only; the next row starts with the given
+                            // default again.
                             defaultEnum = null;
                         }
                     }
@@ -555,18 +557,18 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         }
                         break;
                     case COL_1023R_BUYER_FIRST_NAME:
-                        // Flags a missing first name when there is also no business name on an
-                        // installment row.
-                        if ((_AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() == "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() != String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() != "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == "<>") && _AdaptedDataTable.Rows[i][COL_1023R_EXEMPTION_TYPE].ToString().ToUpper() == "INSTALLMENT")
+                        // Flags a missing first name when the last name is given and there is no
+                        // business name on an installment row.
+                        if ((_AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() == "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() != String.Empty && _AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() != "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == "<>") && _AdaptedDataTable.Rows[i][COL_1023R_EXEMPTION_TYPE].ToString().ToUpper() == "INSTALLMENT")
                         {
                             _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.ERROR, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, errorMessage));
                             _AdaptedDataTable.Rows[i][columnName] = "<>";
                         }
                         break;
                     case COL_1023R_BUYER_LAST_NAME:
-                        // Flags a missing last name when there is also no business name on an
-                        // installment row, which mirrors the first-name case.
-                        if ((_AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() == "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() != String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() != "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == "<>") && _AdaptedDataTable.Rows[i][COL_1023R_EXEMPTION_TYPE].ToString().ToUpper() == "INSTALLMENT")
+                        // Flags a missing last name when the first name is given and there is no
+                        // business name on an installment row, which mirrors the first-name case.
+                        if ((_AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_LAST_NAME].ToString() == "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() != String.Empty && _AdaptedDataTable.Rows[i][COL_1023R_BUYER_FIRST_NAME].ToString() != "<>") && (_AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == String.Empty || _AdaptedDataTable.Rows[i][COL_1023R_BUYER_BUSINESS_NAME].ToString() == "<>") && _AdaptedDataTable.Rows[i][COL_1023R_EXEMPTION_TYPE].ToString().ToUpper() == "INSTALLMENT")
                         {
                             _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.ERROR, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, errorMessage));
                             _AdaptedDataTable.Rows[i][columnName] = "<>";

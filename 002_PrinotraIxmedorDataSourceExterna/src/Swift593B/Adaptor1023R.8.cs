@@ -157,8 +157,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         /// <summary>
         /// Sums the "AmountWithheld" cell of every row from index 1, so the agent row at index 0 is
-        /// never counted. Decimal.Parse needs each of those cells to hold numeric text; for
-        /// example, 100.00 and 25.50 give 125.50.
+        /// never counted. A blank cell, as for a seller exempt in full, counts as 0; for example,
+        /// 100.00, blank and 25.50 give 125.50.
         /// </summary>
         public decimal BalanceDue
         {
@@ -168,7 +168,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
                 for (int i = 1; i < _AdaptedDataTable.Rows.Count; i++)
                 {
-                    balDue += Decimal.Parse(_AdaptedDataTable.Rows[i]["AmountWithheld"].ToString());
+                    balDue += Amount(_AdaptedDataTable.Rows[i], "AmountWithheld");
                 }
                 return balDue;
             }

@@ -1,8 +1,8 @@
 /*
  * Exposes one seller's withholding form as typed properties over a row of the shared table, while
  * the seller and spouse accounts are plain fields set by whoever builds it. Most getters look up a
- * column in this form's own row and convert its text, returning null for blank lookup-type cells
- * and throwing on blank date or amount cells. Tax year, exemption status, exemption type, trust
+ * column in this form's own row and convert its text, returning null for blank lookup-type and
+ * closing date cells, 0 for a blank tax withheld, and throwing on a blank total sales price. Tax year, exemption status, exemption type, trust
  * type and ownership percentage are the seller row's own values too.
  */
 using System;
@@ -105,10 +105,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         public DateTime? ClosingDate
         {
-            // Although the type is nullable, this getter never returns null: an empty cell makes
-            // DateTime.Parse throw a FormatException, and the text is parsed under the current
-            // culture.
-            get{ return DateTime.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE].ToString()); }
+            // A blank cell, allowed for a seller exempt in full, gives null; other text is parsed
+            // under the current culture.
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE].ToString() == "" ? (DateTime?)null : DateTime.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE].ToString()); }
             set{_SwiftDataTable.Rows[_Row][COL_SWIFT_CLOSING_DATE] = value;}
 
         }
@@ -151,8 +150,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         public decimal TaxWithheld
         {
-            // Reads the "AmountWithheld" column; an empty cell makes decimal.Parse throw.
-            get{ return decimal.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD].ToString()); }
+            // Reads the "AmountWithheld" column; a blank cell, as for a seller exempt in full, is 0.
+            get{ return _SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD].ToString() == "" ? 0.00M : decimal.Parse(_SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD].ToString()); }
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_AMOUNT_WITHHELD ] = value; }
 
         }
