@@ -1,9 +1,9 @@
 /*
  * Represents one payee slip taken from a single row of the SWIFT table, keeping a reference to the
  * table and that row's index. The constructor reads each semicolon-separated value of the row's
- * IncomeType cell, either recognized or stored as Other together with its raw text. The amount getters parse the slip's
- * own row on each call, while TaxYear comes from row 0. Payee is not read here; the owning
- * CaForm592 assigns it.
+ * IncomeType cell, either recognized or stored as Other together with its raw text. The amount
+ * getters parse the slip's own row on each call, while TaxYear comes from row 0. Payee is not read
+ * here; the owning CaForm592 assigns it.
  */
 using System;
 using System.Collections.Generic;

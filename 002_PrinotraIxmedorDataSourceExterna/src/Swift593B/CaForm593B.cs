@@ -2,8 +2,9 @@
  * Exposes one seller's withholding form as typed properties over a row of the shared table, while
  * the seller and spouse accounts are plain fields set by whoever builds it. Most getters look up a
  * column in this form's own row and convert its text, returning null for blank lookup-type and
- * closing date cells, 0 for a blank tax withheld, and throwing on a blank total sales price. Tax year, exemption status, exemption type, trust
- * type and ownership percentage are the seller row's own values too.
+ * closing date cells, 0 for a blank tax withheld, and throwing on a blank total sales price. Tax
+ * year, exemption status, exemption type, trust type and ownership percentage are the seller row's
+ * own values too.
  */
 using System;
 using System.Data;
