@@ -22,5 +22,5 @@ as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qAt "$@"; }
   as_postgres -c "CREATE DATABASE nrws OWNER nrws"
 
 PGPASSWORD=nrws PGOPTIONS="-c client_min_messages=warning" psql -v ON_ERROR_STOP=1 -q -h localhost -U nrws -d nrws \
-  -f 002_PrinotraIxmedorDataSourceExterna/src/Internal/Nrws/Nrws.sql
+  -f src/DataSource/Internal/Nrws/Nrws.sql
 echo "NRWS database ready: Host=localhost;Database=nrws;Username=nrws"
