@@ -11,8 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
-using System.Data.OleDb;
-using System.Data.SqlClient;
 
 using Prinotra.Ixmedor.Utilities.Enumeration;
 
@@ -206,7 +204,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             DeleteOtherNameSpouses();
                                             // Source columns are dropped only after every copy
                                             // above has read them.
-                                            Remove1023FColumns();
+                                            Remove1023RColumns();
                                             // Renaming comes last so the adapter columns take the
                                             // names the importer expects only once the old columns
                                             // are gone.
@@ -235,13 +233,13 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             CheckRequiredValue(COL_1023R_TOTAL_SALES_PRICE, false);
                                             CheckRequiredValue(COL_1023R_OWNERSHIP_PERCENTAGE, false);
                                             // Escrow number, closing date, transaction type and
-                                            // withholding calculation use the second
-                                            // required-value check here, where the older layout
-                                            // uses CheckRequiredValue with false.
-                                            CheckRequiredValue2(COL_1023R_ESCROW_EXCHANGE_NUMBER);
-                                            CheckRequiredValue2(COL_1023R_CLOSING_DATE);
-                                            CheckRequiredValue2(COL_1023R_TRANSACTION_TYPE);
-                                            CheckRequiredValue2(COL_1023R_WITHHOLDING_CALCULATION);
+                                            // withholding calculation are required here only
+                                            // when the transfer is not exempt, where the older
+                                            // layout uses CheckRequiredValue with false.
+                                            CheckRequiredValueNotExempt(COL_1023R_ESCROW_EXCHANGE_NUMBER);
+                                            CheckRequiredValueNotExempt(COL_1023R_CLOSING_DATE);
+                                            CheckRequiredValueNotExempt(COL_1023R_TRANSACTION_TYPE);
+                                            CheckRequiredValueNotExempt(COL_1023R_WITHHOLDING_CALCULATION);
                                             // Buyer name, buyer address, note, installment,
                                             // interest and repayment columns go through the
                                             // installment form of the required check.
@@ -262,12 +260,12 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             SetDefaultIdType(0, COL_1023R_ID_TYPE, new IdType(IdType.Values.None).Name);
                                             SetDefault(1, COL_1023R_SPOUSE_RDP_ID_TYPE, new IdType(IdType.Values.None).Name);
                                             SetDefault(1, COL_1023R_COUNTRY, "USA");
-                                            // SetDefault2 sets the transaction type and
+                                            // SetDefaultNotExempt sets the transaction type and
                                             // calculation defaults here, in place of SetDefault,
                                             // matching the different required check used for those
                                             // columns above.
-                                            SetDefault2(1, COL_1023R_TRANSACTION_TYPE, new PaymentType(PaymentType.Values.Sale).Name);
-                                            SetDefault2(1, COL_1023R_WITHHOLDING_CALCULATION, new WithholdingRate(WithholdingRate.Values.TotalSalesPrice).Name);
+                                            SetDefaultNotExempt(1, COL_1023R_TRANSACTION_TYPE, new PaymentType(PaymentType.Values.Sale).Name);
+                                            SetDefaultNotExempt(1, COL_1023R_WITHHOLDING_CALCULATION, new WithholdingRate(WithholdingRate.Values.TotalSalesPrice).Name);
                                             // Phone numbers may hold up to 19 characters of
                                             // digits, parentheses, dots and hyphens, such as
                                             // "(555) 123-4567" without the space. The seller phone
@@ -308,7 +306,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             CheckFieldSpecification(1, COL_1023R_ESCROW_EXCHANGE_NUMBER, 17, new Regex("^[A-Za-z0-9 ]*$"));
                                             // The extra "^$" pattern lets an empty closing date
                                             // pass the format check; whether it is missing is left
-                                            // to CheckRequiredValue2 above.
+                                            // to CheckRequiredValueNotExempt above.
                                             CheckFieldSpecification(1, COL_1023R_CLOSING_DATE, new Regex("^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}$"), new Regex("^$"));
                                             // An empty transaction type is accepted by the added
                                             // "^$" pattern, and the matching on the next line then
@@ -461,7 +459,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                                             // Dropping and then renaming the columns must stay the
                                             // final two steps, after every copy has read its
                                             // source column.
-                                            Remove1023FColumns();
+                                            Remove1023RColumns();
                                             RenameAdapterColumns();
                                         }
                                     }

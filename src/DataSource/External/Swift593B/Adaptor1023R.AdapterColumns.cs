@@ -2,7 +2,7 @@
  * Adds one of two adapted column layouts to the shared _AdaptedDataTable, prunes and renames
  * columns, and fills the adapter columns row by row from the source columns while checking ID
  * Number and spouse/RDP fields. The table's total column count, compared with
- * MAX_ADAPTED_SWIFT593COM_COLUMNS, decides which ID-length rules apply. Remove1023FColumns must
+ * MAX_ADAPTED_SWIFT593COM_COLUMNS, decides which ID-length rules apply. Remove1023RColumns must
  * run before RenameAdapterColumns, because renaming strips a leading character that removal relies
  * on. The Adapt methods report each problem into _Results with a code of (1-based column) * 100 +
  * offset and a row number of j + 2. They rewrite a rejected ID Type to Unknown or None before
@@ -225,12 +225,12 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// and removed in a second loop because removing from Columns inside the foreach would
         /// change the collection being enumerated.
         /// </summary>
-        private void Remove1023FColumns()
+        private void Remove1023RColumns()
         {
             var columnsToRemove = new List<DataColumn>();
             foreach (DataColumn column in this._AdaptedDataTable.Columns)
             {
-                if (!column.ColumnName.StartsWith("_"))
+                if (!column.ColumnName.StartsWith(TEMP_COL_PREFIX))
                     columnsToRemove.Add(column);
             }
 
@@ -242,7 +242,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         /// <summary>
         /// Drops the first character of every column name, so '_X' becomes 'X'. It must follow
-        /// Remove1023FColumns; a second call would strip another character, a zero-length name
+        /// Remove1023RColumns; a second call would strip another character, a zero-length name
         /// makes Substring(1) throw, and a result equal to an existing name throws
         /// DuplicateNameException.
         /// </summary>
@@ -262,8 +262,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         private void AdaptIdColumns()
         {
             // For example, ID Number at ordinal 4 gives (4 + 1) * 100 + 20 = 520; each branch
-            // below sets id again, with offset 21, 40, 39 or 22, before using it.
-            var id = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 20;
+            // below sets code again, with offset 21, 40, 39 or 22, before using it.
+            var code = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 20;
 
             for (var j = 0; j < this._AdaptedDataTable.Rows.Count; j++)
             {
@@ -283,17 +283,17 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // The year always comes from row index 1, not row j, so one year governs every row
                 // and the table needs at least two rows or the indexer throws. A non-numeric tax
                 // year makes Convert.ToInt32 throw FormatException.
-                var tyaxYear =
+                var taxYear =
                     System.Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString())
-                        ? (object)0
+                        ? 0
                         : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
 
-                if (tyaxYear == 0)
+                if (taxYear == 0)
                 {
                     // Falls back to the third '/'-separated part of the closing date, so
                     // '03/15/2021' yields 2021. A blank date leaves 0, and a date with fewer than
                     // three parts makes the index throw.
-                    tyaxYear = System.Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : System.Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
+                    taxYear = System.Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : System.Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
                 }
 
                 // A row whose ID Type already has an error is skipped entirely, including the ID
@@ -311,8 +311,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         this._AdaptedDataTable.Rows[j][COL_1023R_ID_TYPE].ToString().ToUpper() != "UNKNOWN"
                         || (lengthIdNumber == 9 && this._AdaptedDataTable.Rows[j][COL_1023R_ID_TYPE].ToString().ToUpper() == "CACORP")
                     )) && (
-                        tyaxYear < 2020 ||
-                        tyaxYear >= 2020 && !(this._AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS)
+                        taxYear < 2020 ||
+                        taxYear >= 2020 && !(this._AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS)
                     )
                    )
                 {
@@ -328,10 +328,10 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     // The rejected type is overwritten with Unknown, and the last step of the loop
                     // copies that replacement into the adapter ID Type column.
                     var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.Unknown.ToString());
-                    id = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 21;
+                    code = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 21;
 
                     this._Results.Add(new ValidationResult(
-                      id, ValidationResultState.ERROR,
+                      code, ValidationResultState.ERROR,
                       COL_1023R_ID_NUMBER,
                       j + 2,
                       this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1,
@@ -339,7 +339,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
                     this._AdaptedDataTable.Rows[j][COL_1023R_ID_TYPE] = idType.Value.ToString();
                 }
-                else if (tyaxYear >= 2022)
+                else if (taxYear >= 2022)
                 {
                     // Reached for 2022 and later when the rule above did not fire, which includes
                     // every row of a table whose column count equals
@@ -366,10 +366,10 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.Unknown.ToString());
                         // Offset 40 separates this rule's results from offset 21 of the older rule
                         // and offset 39 of the 2020–2021 rule.
-                        id = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 40;
+                        code = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 40;
 
                         this._Results.Add(new ValidationResult(
-                          id, ValidationResultState.ERROR,
+                          code, ValidationResultState.ERROR,
                           COL_1023R_ID_NUMBER,
                           j + 2,
                           this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1,
@@ -378,7 +378,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         this._AdaptedDataTable.Rows[j][COL_1023R_ID_TYPE] = idType.Value.ToString();
                     }
                 }
-                else if (tyaxYear == 2020 || tyaxYear == 2021)
+                else if (taxYear == 2020 || taxYear == 2021)
                 {
                     // Rules for 2020 and 2021, again only when the first rule did not fire. With
                     // any type but UNKNOWN, lengths 1–6, 8, 10 and 11 fail. Otherwise 7 digits
@@ -402,10 +402,10 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         }
 
                         var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.Unknown.ToString());
-                        id = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 39;
+                        code = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 39;
 
                         this._Results.Add(new ValidationResult(
-                          id, ValidationResultState.ERROR,
+                          code, ValidationResultState.ERROR,
                           COL_1023R_ID_NUMBER,
                           j + 2,
                           this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1,
@@ -421,10 +421,10 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     // above. An empty number must have type 'None', compared case-sensitively. Any
                     // other type is reported with offset 22 and replaced by None.
                     var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.None.ToString());
-                    id = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 22;
+                    code = (this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1) * 100 + 22;
 
                     this._Results.Add(new ValidationResult(
-                      id, ValidationResultState.ERROR,
+                      code, ValidationResultState.ERROR,
                       COL_1023R_ID_NUMBER,
                       j + 2,
                       this._AdaptedDataTable.Columns[COL_1023R_ID_NUMBER].Ordinal + 1, "The field 'ID Number' is empty, so the value of the 'ID Type' field [" +
@@ -448,7 +448,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         {
             // Base code; for example, ordinal 9 gives 1020. The checks below add +2 for a type
             // without a number and +1 for a wrong length.
-            var id = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_NUMBER].Ordinal + 1) * 100 + 20;
+            var code = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_NUMBER].Ordinal + 1) * 100 + 20;
 
             for (var j = 1; j < this._AdaptedDataTable.Rows.Count; j++)
             {
@@ -467,7 +467,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     {
                         var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.None.ToString());
                         this._Results.Add(new ValidationResult(
-                          id + 2,
+                          code + 2,
                           ValidationResultState.ERROR,
                           COL_1023R_SPOUSE_RDP_ID_NUMBER,
                           j + 2,
@@ -489,7 +489,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     {
                         var idType = ANameableEnum.ToObject(typeof(IdType), IdType.Values.Unknown.ToString());
                         this._Results.Add(new ValidationResult(
-                          id + 1,
+                          code + 1,
                           ValidationResultState.ERROR,
                           COL_1023R_SPOUSE_RDP_ID_NUMBER,
                           j + 2,
@@ -516,8 +516,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         {
             // For example, a first name at ordinal 11 gives 1220. Offset +4 reports a missing last
             // name and +3 a missing first name, both against the first-name column.
-            var id = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_FIRST_NAME].Ordinal + 1)*100 + 20;
-            var taxYear = System.Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? (object)0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
+            var code = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_FIRST_NAME].Ordinal + 1)*100 + 20;
+            var taxYear = System.Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? 0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
 
             if (taxYear == 0)
             {
@@ -531,7 +531,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_LAST_NAME].ToString() == string.Empty)
                 {
                     this._Results.Add(new ValidationResult(
-                      id + 4,
+                      code + 4,
                       ValidationResultState.ERROR,
                       COL_1023R_SPOUSE_RDP_FIRST_NAME,
                       j + 2,
@@ -542,7 +542,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_LAST_NAME].ToString() != string.Empty)
                 {
                     this._Results.Add(new ValidationResult(
-                      id + 3,
+                      code + 3,
                       ValidationResultState.ERROR,
                       COL_1023R_SPOUSE_RDP_FIRST_NAME,
                       j + 2,
@@ -562,9 +562,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         && (taxYear < 2020 ||
                         taxYear >= 2020 && !(this._AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS)))
                     {
-                        var typeId = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 20;
+                        var typeCode = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 20;
                         this._Results.Add(new ValidationResult(
-                         typeId + 6,
+                         typeCode + 6,
                          ValidationResultState.ERROR,
                          COL_1023R_SPOUSE_RDP_ID_TYPE,
                          j + 2,
@@ -572,9 +572,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     }else if (this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "CACORP" ||
                         this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "FEIN" || this._AdaptedDataTable.Rows[j][COL_1023R_SPOUSE_RDP_ID_TYPE].ToString().ToUpper() == "SOSL")
                     {
-                        var typeId = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 26;
+                        var typeCode = (this._AdaptedDataTable.Columns[COL_1023R_SPOUSE_RDP_ID_TYPE].Ordinal + 1) * 100 + 26;
                         this._Results.Add(new ValidationResult(
-                         typeId,
+                         typeCode,
                          ValidationResultState.ERROR,
                          COL_1023R_SPOUSE_RDP_ID_TYPE,
                          j + 2,

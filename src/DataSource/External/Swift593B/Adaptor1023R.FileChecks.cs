@@ -6,7 +6,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {
     public partial class Adaptor1023R : IAdaptor
     {
-        #region IAdaptor2 Members
+        #region IAdaptor Members
 
         /// <summary>
         /// Builds a fresh result on every read, so results added after one read still show up in
@@ -29,20 +29,20 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         {
             /*  Getting the tax year from the file. Either explicitly the first row of Tax Year that is not zero,
                 or the year from the first Closing Date (index 28 or 26).  */
-            Int32 TaxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? 0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
+            Int32 taxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? 0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
             // A blank tax year gives 0, so the year is taken from the third '/'-separated part of
             // the closing date instead, e.g. "3/15/2019" gives 2019. If both cells are blank the
             // year stays 0, which is below 2020 and selects the short layout.
-            if (TaxYear == 0)
+            if (taxYear == 0)
             {
-                TaxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
+                taxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
             }
             // Same condition as in CsvFileHasValidColumns, so the agent-row check matches the
             // layout the header check enforces. The short layout applies to years below 2020, and
             // also to later years when the file lacks the full column count and today is not past
             // date593Deadline. For example, year 2021 with 30 columns before the deadline takes
             // this branch, but after the deadline it takes the wide branch.
-            if (TaxYear < 2020 || ((TaxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_SWIFT593COM_COLUMNS) && DateTime.Today <= date593Deadline))
+            if (taxYear < 2020 || ((taxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_SWIFT593COM_COLUMNS) && DateTime.Today <= date593Deadline))
             {
                 // Short-layout list: only columns that exist in the 30-column layout are named, so
                 // looking up a wide-only column here cannot fail on a 30-column table.
@@ -260,24 +260,24 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 /*  Getting the tax year from the file. Either explicitly the first row of Tax Year that is not zero,
                     or the year from the first Closing Date (index 28 or 26).  */
-                int TaxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? 0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
+                int taxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR].ToString()) ? 0 : _AdaptedDataTable.Rows[1][COL_1023R_TAX_YEAR]);
                 // Same fallback as in CheckWithholdingAgentRow: a blank tax year is replaced by
                 // the year part of the row-1 closing date, and both blank gives 0.
-                if (TaxYear == 0)
+                if (taxYear == 0)
                 {
-                    TaxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
+                    taxYear = Convert.ToInt32(string.IsNullOrEmpty(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString()) ? 0 : Convert.ToInt32(_AdaptedDataTable.Rows[1][COL_1023R_CLOSING_DATE].ToString().Split('/')[2]));
                 }
                 // Picks the short layout under the same rule as the agent-row check; otherwise the
                 // wide layout with MAX_SWIFT593COM_COLUMNS columns is required.
-                if (TaxYear < 2020 || ((TaxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_SWIFT593COM_COLUMNS) && DateTime.Today <= date593Deadline))
+                if (taxYear < 2020 || ((taxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_SWIFT593COM_COLUMNS) && DateTime.Today <= date593Deadline))
                 {
                     // A full-width file whose year is below 2020 is rejected here, because this
                     // branch was reached only through the year test. In that case no header check
                     // runs and the method returns false.
-                    if (_AdaptedDataTable.Columns.Count == MAX_SWIFT593COM_COLUMNS && TaxYear < 2020)
+                    if (_AdaptedDataTable.Columns.Count == MAX_SWIFT593COM_COLUMNS && taxYear < 2020)
                     {
-                        int COL_ERR_ORDINAL = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100 + 30;
-                        _Results.Add(new ValidationResult(COL_ERR_ORDINAL, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, 3, _AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1,
+                        int columnErrorCode = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100 + 30;
+                        _Results.Add(new ValidationResult(columnErrorCode, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, 3, _AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1,
                                                           "Use the prior Form 593 format when the close of escrow or installment payment is in tax year 2019 and prior."));
                     }
                     else if (_AdaptedDataTable.Columns.Count < 30)
@@ -433,9 +433,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private bool IsValidColumns()
         {
-            // TaxYear, Date and AmtWh each become false when any row holds an earlier error in
-            // that column.
-            bool validCol = true, TaxYear = true, Date = true, AmtWh = true;
+            // taxYearValid, dateValid and amountWithheldValid each become false when any row holds
+            // an earlier error in that column.
+            bool validCol = true, taxYearValid = true, dateValid = true, amountWithheldValid = true;
 
             // Counts between 31 and one less than MAX_SWIFT593COM_COLUMNS fall through to the
             // "less than 67" error, and larger counts to the "greater than" error.
@@ -481,7 +481,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 {
                     if (IsFieldInError(COL_1023R_TAX_YEAR, i))
                     {
-                        TaxYear = false;
+                        taxYearValid = false;
                         break;
                     }
                 }
@@ -490,7 +490,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 {
                     if (IsFieldInError(COL_1023R_CLOSING_DATE, i))
                     {
-                        Date = false;
+                        dateValid = false;
                         break;
                     }
                 }
@@ -499,14 +499,14 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 {
                     if (IsFieldInError(COL_1023R_AMOUNT_WITHHELD, i))
                     {
-                        AmtWh = false;
+                        amountWithheldValid = false;
                         break;
                     }
                 }
 
                 // Leaves before the empty-field scan, so rows missing both year and date are not
                 // reported while a format error exists in these columns.
-                if (!TaxYear || !Date || !AmtWh)
+                if (!taxYearValid || !dateValid || !amountWithheldValid)
                 {
                     validCol = false;
                     return validCol;
@@ -514,7 +514,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
                 // This base value is replaced before any use, because each empty-row error sets
                 // its own number.
-                int COL_ERR_ORDINAL = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100;
+                int columnErrorCode = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100;
                 for (int i = 1; i < _AdaptedDataTable.Rows.Count; i++)
                 {
                     // Only a row with both cells blank fails; either value alone is enough,
@@ -523,9 +523,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     {
                         // 1-based tax year column times 100 plus 12, e.g. ordinal 1 gives 212; one
                         // error is added per offending row and the scan continues.
-                        COL_ERR_ORDINAL = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100 + 12;
+                        columnErrorCode = (_AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1) * 100 + 12;
 
-                        _Results.Add(new ValidationResult(COL_ERR_ORDINAL, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, i + 2, _AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1,
+                        _Results.Add(new ValidationResult(columnErrorCode, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, i + 2, _AdaptedDataTable.Columns[COL_1023R_TAX_YEAR].Ordinal + 1,
                                                           "The required field is empty."));
 
                             validCol = false;
@@ -540,27 +540,27 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         {
             // The error number encodes the column: 1-based position times 100 plus 93, e.g.
             // ordinal 2 gives 393.
-            int COL_ERR_ORDINAL = (columnOrdinal + 1) * 100 + 93;
-            bool presultCode = false;
+            int columnErrorCode = (columnOrdinal + 1) * 100 + 93;
+            bool valid = false;
 
             // Exact, case-sensitive comparison first; only if that fails is a lower-cased
             // comparison tried.
             if (_AdaptedDataTable.Columns[columnOrdinal].ColumnName == columnName)
-                presultCode = true;
+                valid = true;
             else if (_AdaptedDataTable.Columns[columnOrdinal].ColumnName.ToLower() == columnName.ToLower())
             {
                 // The header is correct but is the wrong case so we replace it with the correct case.
                 _AdaptedDataTable.Columns[columnOrdinal].ColumnName = columnName;
                 // The rename changes the table itself, so later reads of ColumnName see the
                 // expected spelling.
-                presultCode = true;
+                valid = true;
             }
             else
-                _Results.Add(new ValidationResult(COL_ERR_ORDINAL, ValidationResultState.ERROR,
+                _Results.Add(new ValidationResult(columnErrorCode, ValidationResultState.ERROR,
                                                   columnName, 1, columnOrdinal + 1, "The column header [" + _AdaptedDataTable.Columns[columnOrdinal].ColumnName + "] is different from the expected column header [" + columnName + "]."));
 
             // False only when the names differ beyond letter case.
-            return presultCode;
+            return valid;
         }
 
         /// <summary>

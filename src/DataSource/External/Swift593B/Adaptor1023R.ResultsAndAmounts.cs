@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
-using Prinotra.Ixmedor.Utilities;
 using Prinotra.Ixmedor.DataSource;
 using Prinotra.Ixmedor.DataSource.External;
 
@@ -50,17 +49,17 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         public ValidationResult Result(int row, int column, int code, ValidationResultState state)
         {
-            ValidationResult rslt = null;
+            ValidationResult result = null;
 
             foreach(ValidationResult vr in _Results)
             {
                 if(vr.Row == row && vr.Column == column && vr.Code == code && vr.State == state)
                 {
-                    rslt = vr;
+                    result = vr;
                     break;
                 }
             }
-            return rslt;
+            return result;
         }
 
         /// <summary>
@@ -69,17 +68,17 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         public ValidationResult Result(int row, int column, int code)
         {
-            ValidationResult rslt = null;
+            ValidationResult result = null;
 
             foreach(ValidationResult vr in _Results)
             {
                 if(vr.Row == row && vr.Column == column && vr.Code == code)
                 {
-                    rslt = vr;
+                    result = vr;
                     break;
                 }
             }
-            return rslt;
+            return result;
         }
 
         /// <summary>
@@ -89,24 +88,24 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private int ClearResults(int row, int column)
         {
-            int cnt = 0;
-            List<ValidationResult> rslt = new List<ValidationResult>();
+            int results = 0;
+            List<ValidationResult> toRemove = new List<ValidationResult>();
 
             foreach (ValidationResult vr in _Results)
             {
                 if (vr.Row == row && vr.Column == column)
                 {
-                    rslt.Add(vr);
+                    toRemove.Add(vr);
                 }
             }
 
-            foreach(ValidationResult vr in rslt)
+            foreach(ValidationResult vr in toRemove)
             {
                 _Results.Remove(vr);
-                cnt++;
+                results++;
             }
 
-            return cnt;
+            return results;
         }
 
         /// <summary>
@@ -115,24 +114,24 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private int ClearResults(int row, int column, int code)
         {
-            int cnt = 0;
-            List<ValidationResult> rslt = new List<ValidationResult>();
+            int results = 0;
+            List<ValidationResult> toRemove = new List<ValidationResult>();
 
             foreach (ValidationResult vr in _Results)
             {
                 if (vr.Row == row && vr.Column == column && vr.Code == code)
                 {
-                    rslt.Add(vr);
+                    toRemove.Add(vr);
                 }
             }
 
-            foreach (ValidationResult vr in rslt)
+            foreach (ValidationResult vr in toRemove)
             {
                 _Results.Remove(vr);
-                cnt++;
+                results++;
             }
 
-            return cnt;
+            return results;
         }
 
         /// <summary>
@@ -149,10 +148,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private void SortResults()
         {
-            Comparison<ValidationResult> compareMethod;
-
-            compareMethod = new Comparison<ValidationResult>(ValidationResult.CompareByRowColumn);
-            _Results.Sort(compareMethod);
+            _Results.Sort(ValidationResult.CompareByRowColumn);
         }
 
         /// <summary>
@@ -168,7 +164,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
                 for (int i = 1; i < _AdaptedDataTable.Rows.Count; i++)
                 {
-                    balDue += Amount(_AdaptedDataTable.Rows[i], "AmountWithheld");
+                    balDue += Amount(_AdaptedDataTable.Rows[i], CaForm593B.COL_SWIFT_AMOUNT_WITHHELD);
                 }
                 return balDue;
             }
@@ -665,24 +661,24 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// </summary>
         private static bool DateIsValid(string dateToCheck)
         {
-            int mm, dd, yy;
-            bool booValid = true;
+            int month, day, year;
+            bool validDate = true;
 
             try
             {
-                mm = int.Parse(dateToCheck.Split('/')[0]);
-                dd = int.Parse(dateToCheck.Split('/')[1]);
-                yy = int.Parse(dateToCheck.Split('/')[2]);
+                month = int.Parse(dateToCheck.Split('/')[0]);
+                day = int.Parse(dateToCheck.Split('/')[1]);
+                year = int.Parse(dateToCheck.Split('/')[2]);
 
                 // The DateTime is created only to test the values: the constructor rejects a month
                 // outside 1 to 12 or a day that is not in that month.
-                new DateTime(yy, mm, dd);
+                new DateTime(year, month, day);
             }
             catch (Exception)
             {
-                booValid = false;
+                validDate = false;
             }
-            return booValid;
+            return validDate;
         }
     }
 }

@@ -11,8 +11,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using log4net;
-using Prinotra.Ixmedor.Utilities;
-using Enum = Prinotra.Ixmedor.Utilities.Enumeration;
+using Prinotra.Ixmedor.Utilities.Enumeration;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {
@@ -71,29 +70,29 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     continue;
                 }
 
-                Enum.ANameableEnum offsetEnum;
+                ANameableEnum matchedEnum;
                 // A similarity of 1 or more means exact lookup only. There is no approximate
                 // fallback and no SOSL exclusion on this path.
                 if (similarity >= 1)
                 {
-                    offsetEnum = Enum.ANameableEnum.ToObject(enumType, _AdaptedDataTable.Rows[i][columnName].ToString());
+                    matchedEnum = ANameableEnum.ToObject(enumType, _AdaptedDataTable.Rows[i][columnName].ToString());
                 }
                 else
                 {
-                    offsetEnum = Enum.ANameableEnum.ToObject(enumType, _AdaptedDataTable.Rows[i][columnName].ToString());
+                    matchedEnum = ANameableEnum.ToObject(enumType, _AdaptedDataTable.Rows[i][columnName].ToString());
                     // For a pre-2020 year, or a table whose column count is not
                     // MAX_ADAPTED_SWIFT593COM_COLUMNS, the member named SOSL is treated as no
                     // match even when it matches exactly.
                     if (taxYear < 2020 || (taxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_ADAPTED_SWIFT593COM_COLUMNS))
                     {
-                        if (offsetEnum != null && offsetEnum.ToString().ToUpper() == "SOSL") offsetEnum = null;
+                        if (matchedEnum != null && matchedEnum.ToString().ToUpper() == "SOSL") matchedEnum = null;
                     }
 
-                    if (offsetEnum == null)
+                    if (matchedEnum == null)
                     {
                         // Approximate match, tried only after the exact lookup gives null. The
                         // same SOSL exclusion is applied to its result.
-                        Enum.ANameableEnum approxEnum = Enum.ANameableEnum.Match(enumType, _AdaptedDataTable.Rows[i][columnName].ToString(), similarity, maxOffset);
+                        ANameableEnum approxEnum = ANameableEnum.Match(enumType, _AdaptedDataTable.Rows[i][columnName].ToString(), similarity, maxOffset);
                         if (taxYear < 2020 || (taxYear >= 2020 && _AdaptedDataTable.Columns.Count != MAX_ADAPTED_SWIFT593COM_COLUMNS))
                         {
                             if (approxEnum != null && approxEnum.ToString().ToUpper() == "SOSL") approxEnum = null;
@@ -102,13 +101,13 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         if (approxEnum != null)
                         {
                             // The approximate hit is resolved again through ToObject by its string
-                            // form, so offsetEnum comes from the same lookup as an exact match.
-                            offsetEnum = Enum.ANameableEnum.ToObject(enumType, approxEnum.ToString());
+                            // form, so matchedEnum comes from the same lookup as an exact match.
+                            matchedEnum = ANameableEnum.ToObject(enumType, approxEnum.ToString());
                         }
                             
                         // Marks the row so that the later branch emits a warning. The enum value
                         // is then written in place of the text the user typed.
-                        if (offsetEnum != null) similar = true;
+                        if (matchedEnum != null) similar = true;
                     }
                 }
 
@@ -117,11 +116,11 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // error below.
                 if ((taxYear == 2020 || taxYear == 2021) && columnName == COL_1023R_TRANSACTION_TYPE)
                 {
-                    if (offsetEnum != null)
+                    if (matchedEnum != null)
                     {
-                        if (offsetEnum.ToString().ToUpper() == "CASHPOOR")
+                        if (matchedEnum.ToString().ToUpper() == "CASHPOOR")
                         {
-                            offsetEnum = null;
+                            matchedEnum = null;
                             // Cleared for this row only; the next row starts with the given
                             // default again.
                             defaultEnum = null;
@@ -129,7 +128,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     }
                 }
 
-                if (offsetEnum == null)
+                if (matchedEnum == null)
                 {
                     // With no default, the row gets an error at offset 4 and the cell is set to an
                     // empty string, not wrapped in brackets.
@@ -145,12 +144,12 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                         // depends on the column. The withholding calculation column gets a
                         // warning, while any other column gets an error even though the default is
                         // written.
-                        offsetEnum = Enum.ANameableEnum.ToObject(enumType, defaultEnum.ToString());
+                        matchedEnum = ANameableEnum.ToObject(enumType, defaultEnum.ToString());
                         if (columnName == COL_1023R_WITHHOLDING_CALCULATION)
                         {
                             validationRuleID = (_AdaptedDataTable.Columns[columnName].Ordinal + 1) * 100 + 5;
-                            _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.WARNING, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, "The field value [" + _AdaptedDataTable.Rows[i][columnName] + "] is not in the list of accepted values, so the default value of [" + offsetEnum.Name + "] will be used instead.  Please check the list of accepted values."));
-                            _AdaptedDataTable.Rows[i][columnName] = offsetEnum.Name.ToString();
+                            _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.WARNING, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, "The field value [" + _AdaptedDataTable.Rows[i][columnName] + "] is not in the list of accepted values, so the default value of [" + matchedEnum.Name + "] will be used instead.  Please check the list of accepted values."));
+                            _AdaptedDataTable.Rows[i][columnName] = matchedEnum.Name.ToString();
                         }
                         else
                         {
@@ -158,7 +157,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                             _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.ERROR, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, "The field value [" + _AdaptedDataTable.Rows[i][columnName] + "] is an unaccepted value.  Check the list of accepted values."));
                             // Unlike the other branches, this assigns the enum object itself
                             // rather than its Name or Value string.
-                            _AdaptedDataTable.Rows[i][columnName] = offsetEnum;
+                            _AdaptedDataTable.Rows[i][columnName] = matchedEnum;
                         }
                     }
                 }
@@ -168,15 +167,15 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     if (similar)
                     {
                         validationRuleID = (_AdaptedDataTable.Columns[columnName].Ordinal + 1) * 100 + 6;
-                        _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.WARNING, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, "The field value [" + _AdaptedDataTable.Rows[i][columnName] + "] is not in the list of accepted values, but the value [" + offsetEnum.Name + "] appears similar and will be used instead.  Please check the list of accepted values."));
+                        _Results.Add(new ValidationResult(validationRuleID, ValidationResultState.WARNING, columnName, i + 2, _AdaptedDataTable.Columns[columnName].Ordinal + 1, "The field value [" + _AdaptedDataTable.Rows[i][columnName] + "] is not in the list of accepted values, but the value [" + matchedEnum.Name + "] appears similar and will be used instead.  Please check the list of accepted values."));
                     }
 
                     // The withholding calculation column stores the member's Name, while all other
                     // coded columns store its Value.
                     if (columnName == COL_1023R_WITHHOLDING_CALCULATION)
-                        AdaptedDataTable.Rows[i][columnName] = offsetEnum.Name.ToString();
+                        AdaptedDataTable.Rows[i][columnName] = matchedEnum.Name.ToString();
                     else
-                        AdaptedDataTable.Rows[i][columnName] = offsetEnum.Value.ToString();
+                        AdaptedDataTable.Rows[i][columnName] = matchedEnum.Value.ToString();
                 }
             }
         }
@@ -401,7 +400,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// empty. The base offset is 11 and is reported unchanged, so it gives the same ID as
         /// SetDefault.
         /// </summary>
-        private void SetDefault2(Int32 startingIndex, String columnName, String defaultValue)
+        private void SetDefaultNotExempt(Int32 startingIndex, String columnName, String defaultValue)
         {
             var validationRuleID = (_AdaptedDataTable.Columns[columnName].Ordinal + 1) * 100 + 11;
             for (Int32 i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++)
@@ -517,7 +516,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         /// (in any case). Empty values under any other status, including an empty status, pass. The
         /// error is at offset 37.
         /// </summary>
-        private void CheckRequiredValue2(String columnName)
+        private void CheckRequiredValueNotExempt(String columnName)
         {
             var validationRuleID = (_AdaptedDataTable.Columns[columnName].Ordinal + 1) * 100 + 37;
             for (Int32 i = 1; i < _AdaptedDataTable.Rows.Count; i++)
