@@ -12,7 +12,7 @@ namespace Prinotra.Ixmedor.DataSource
     {
         public AccountIdType(string name) : base(typeof(Values), name) {}
 
-        public AccountIdType(Values value) : base((System.Enum) value) {}
+        public AccountIdType(Values value) : base(value) {}
 
         public enum Values
         {

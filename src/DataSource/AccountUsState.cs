@@ -19,10 +19,10 @@ namespace Prinotra.Ixmedor.DataSource
         public AccountUsState(string name) : base(typeof(Values), name) { }
 
         /// <summary>
-        /// Casts the member to System.Enum so the shared base can take any enum type; the base
-        /// learns the enum type from the value itself.
+        /// Passes the member to the shared base as a System.Enum, so the base can take any enum
+        /// type; it learns the enum type from the value itself.
         /// </summary>
-        public AccountUsState(Values value) : base((System.Enum)value) { }
+        public AccountUsState(Values value) : base(value) { }
 
         /// <summary>
         /// Values run from 0 to 61. Because AA is 0, it is also default(Values), so an unset field

@@ -17,10 +17,10 @@ namespace Prinotra.Ixmedor.DataSource
         }
 
         /// <summary>
-        /// Casts to System.Enum for the base constructor, which learns the enum type from the
-        /// value.
+        /// The base constructor takes the member as a System.Enum and learns the enum type from
+        /// the value.
         /// </summary>
-        public CaCounty(Values value) : base((System.Enum) value){        }
+        public CaCounty(Values value) : base(value){        }
 
         /// <summary>
         /// Lets the object be created before a county is known; it passes null where the string

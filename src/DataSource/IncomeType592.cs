@@ -14,7 +14,7 @@ namespace Prinotra.Ixmedor.DataSource
         {
         }
 
-        public IncomeType592(Values value) : base((System.Enum) value){        }
+        public IncomeType592(Values value) : base(value){        }
 
         public IncomeType592()
             : base(typeof(Values), null)

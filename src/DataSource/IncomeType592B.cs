@@ -14,7 +14,7 @@ namespace Prinotra.Ixmedor.DataSource
         {
         }
 
-        public IncomeType592B(Values value) : base((System.Enum) value){        }
+        public IncomeType592B(Values value) : base(value){        }
 
         public IncomeType592B()
             : base(typeof(Values), null)

@@ -14,7 +14,7 @@ namespace Prinotra.Ixmedor.DataSource
         {
         }
 
-        public OtherIncomeType(Values value) : base((System.Enum) value) {}
+        public OtherIncomeType(Values value) : base(value) {}
 
         public OtherIncomeType()
             : base(typeof(Values), null)

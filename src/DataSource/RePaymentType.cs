@@ -14,7 +14,7 @@ namespace Prinotra.Ixmedor.DataSource
         {
         }
 
-        public RePaymentType(Values value) : base((System.Enum) value){        }
+        public RePaymentType(Values value) : base(value){        }
 
         public RePaymentType()
             : base(typeof(Values), null)

@@ -15,7 +15,7 @@ namespace Prinotra.Ixmedor.DataSource
         {
         }
 
-        public ReWithholdingRate(Values value) : base((System.Enum) value){        }
+        public ReWithholdingRate(Values value) : base(value){        }
 
         public ReWithholdingRate()
             : base(typeof(Values), null)

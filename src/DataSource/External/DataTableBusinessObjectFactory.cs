@@ -24,7 +24,7 @@ namespace Prinotra.Ixmedor.DataSource.External
 
 		#endregion 
 		
-		#region Contructors
+		#region Constructors
 		internal DataTableBusinessObjectFactory() { } 
 
 		public DataTableBusinessObjectFactory(DataTable dataTable)

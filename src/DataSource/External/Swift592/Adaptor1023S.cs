@@ -484,7 +484,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             // the shortened one. The allowed characters include the umlauts and ß that
             // AdaptNameColumns later expands.
             CheckFieldSpecification(0, COL_1023S_FIRST_NAME, COL_ADPTR_FIRST_NAME_MAX_LENGTH, new Regex(@"^[A-Za-z \-ÄäßÖöÜü]*$"));
-            CheckFieldSpecification(0, COL_1023S_MIDDLE_INITIAL, 1, new Regex("^[A-Za-z ÄäßÖöÜü]*$"));
+            CheckFieldSpecification(0, COL_1023S_MIDDLE_INITIAL, COL_ADPTR_MIDDLE_INITIAL_MAX_LENGTH, new Regex("^[A-Za-z ÄäßÖöÜü]*$"));
             CheckFieldSpecification(0, COL_1023S_LAST_NAME, COL_ADPTR_LAST_NAME_MAX_LENGTH, new Regex(@"^[A-Za-z \-ÄäßÖöÜü]*$"));
             CheckFieldSpecification(0, COL_1023S_OTHER_NAME_LINE1, COL_ADPTR_OTHER_NAME_LINE1_MAX_LENGTH, new Regex(@"^[A-Za-z0-9 \-\.,&ÄäßÖöÜü]*$"));
             CheckFieldSpecification(0, COL_1023S_OTHER_NAME_LINE2, COL_ADPTR_OTHER_NAME_LINE2_MAX_LENGTH, new Regex(@"^[A-Za-z0-9 \-\.,&ÄäßÖöÜü]*$"));
@@ -2667,10 +2667,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         {
             // The order is whatever ValidationResult.CompareByRowColumn defines. The sort happens
             // in place on the shared list.
-            Comparison<ValidationResult> byRowCol =
-                new Comparison<ValidationResult>(ValidationResult.CompareByRowColumn);
-
-            _Results.Sort(byRowCol);
+            _Results.Sort(ValidationResult.CompareByRowColumn);
         }
 
         /// <summary>

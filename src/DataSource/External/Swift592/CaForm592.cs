@@ -97,22 +97,22 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 {
                     // A semicolon list such as "A;B" yields two entries that are checked one by
                     // one; text with no semicolon gives a single entry.
-                    string[] IncomeType592s = incomeTypeText.Split(';');
+                    string[] incomeTypes = incomeTypeText.Split(';');
 
-                    for (int i = 0; i < IncomeType592s.Length; i++)
+                    for (int i = 0; i < incomeTypes.Length; i++)
                     {
                         // A non-null Match result counts as a recognized IncomeType592 name, and
                         // the text builds the value directly; otherwise the entry is recorded as
                         // Other and its text is kept in OtherIncomeType. For "A;B" with only A
                         // recognized, IncomeTypes ends as [A, Other] and OtherIncomeType holds B.
-                        if (Utilities.Enumeration.ANameableEnum.Match(typeof(IncomeType592), IncomeType592s[i], 1f) != null)
+                        if (Utilities.Enumeration.ANameableEnum.Match(typeof(IncomeType592), incomeTypes[i], 1f) != null)
                         {
-                            _IncomeTypes.Add(new IncomeType592(IncomeType592s[i]));
+                            _IncomeTypes.Add(new IncomeType592(incomeTypes[i]));
                         }
                         else
                         {
                             _IncomeTypes.Add(new IncomeType592(IncomeType592.Values.Other));
-                            this._OtherIncomeType = new OtherIncomeType(IncomeType592s[i]);
+                            this._OtherIncomeType = new OtherIncomeType(incomeTypes[i]);
                         }
                     }
                 }
@@ -154,7 +154,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 ICaForm592B caForm592B = _Swift592Factory.Get<CaForm592B>(i);
                 // The slip and its payee are built separately from the same row; the payee is
                 // attached here because the slip constructor does not set it.
-                caForm592B.Payee = (IAccount)primaryAccountB;
+                caForm592B.Payee = primaryAccountB;
 
                 AddCaForm592B(caForm592B);
             }
@@ -236,8 +236,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 // Both branches read the same ExpectedNumberOfBs column, and IsForeign only
                 // decides which property is asked; ?? 0 turns a null into zero. int.Parse throws
                 // FormatException if the cell is empty or not a whole number.
-                int? iTemp = this.IsForeign ? this.ForeignExpectedNumberOfBs : this.DomesticExpectedNumberOfBs;
-                return iTemp ?? 0;
+                return (this.IsForeign ? this.ForeignExpectedNumberOfBs : this.DomesticExpectedNumberOfBs) ?? 0;
             }
         }
         /// <summary>
@@ -422,8 +421,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                     // [1] become year, month and day. Missing parts throw
                     // IndexOutOfRangeException, and numbers outside the calendar make the DateTime
                     // constructor throw ArgumentOutOfRangeException.
-                    DateTime returnDate = new DateTime(int.Parse(foreignTaxYearEnd.Split('/')[2]), int.Parse(foreignTaxYearEnd.Split('/')[0]), int.Parse(foreignTaxYearEnd.Split('/')[1]));
-                    return returnDate;
+                    return new DateTime(int.Parse(foreignTaxYearEnd.Split('/')[2]), int.Parse(foreignTaxYearEnd.Split('/')[0]), int.Parse(foreignTaxYearEnd.Split('/')[1]));
                 }
                 return null;
             }
@@ -565,8 +563,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             {
                 get
                 {
-                    int? iTemp = _CaForm592.IsForeign ? _CaForm592.ForeignExpectedNumberOfBs : _CaForm592.DomesticExpectedNumberOfBs;
-                    return iTemp ?? 0;
+                    return (_CaForm592.IsForeign ? _CaForm592.ForeignExpectedNumberOfBs : _CaForm592.DomesticExpectedNumberOfBs) ?? 0;
                 }
                 set
                 {
@@ -618,8 +615,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             {
                 get
                 {
-                    int? iTemp = _CaForm592.IsForeign ? _CaForm592.ForeignExpectedNumberOfBs : _CaForm592.DomesticExpectedNumberOfBs;
-                    return iTemp ?? 0;
+                    return (_CaForm592.IsForeign ? _CaForm592.ForeignExpectedNumberOfBs : _CaForm592.DomesticExpectedNumberOfBs) ?? 0;
                 }
                 set
                 {

@@ -9,7 +9,6 @@
  * gap.
  */
 using System;
-using Prinotra.Ixmedor.Utilities;
 using Prinotra.Ixmedor.BusinessObject.Account;
 using Prinotra.Ixmedor.DataSource.Internal;
 
@@ -50,7 +49,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         /// <summary>
         /// Static, so all instances and the nested step classes log through this one logger.
         /// </summary>
-        static readonly log4net.ILog log = log4net.LogManager.GetLogger("Prinotra.Ixmedor.DataSource.External.Swift592.Reconciler");
+        static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(Reconciler));
 
         // Constructor 
         public ForeignReconciler(ICaForm592 caForm592, IAdaptor adaptor)
@@ -86,8 +85,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
             // The matcher's return value replaces the local account, and the balance and key
             // logged below come from that returned object.
             account = taxPayerMatcher.Match(account);
-            // The form is read through ITaxForm to get the tax year the balance is asked for.
-            _TaxYearBalance = account.TaxYearBalance(((ITaxForm)_CaForm592).TaxYear);
+            _TaxYearBalance = account.TaxYearBalance(_CaForm592.TaxYear);
 
             log.Info(string.Format("The current TaxYearBalance for Account[#{0}] is [{1}]", account.Key, TaxYearBalance));
 

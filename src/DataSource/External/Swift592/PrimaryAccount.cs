@@ -87,8 +87,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 				// exception is not passed on as the inner exception.
 				try
 				{
-					AccountIdType id = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_ID_TYPE].ToString()) ;
-					return(id);
+					return(new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_ID_TYPE].ToString())) ;
 				}
 				catch
 				{
@@ -233,8 +232,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 					return (null) ;
 				else
 				{
-					AccountUsState state = new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE].ToString()) ;
-					return(state) ;
+					return(new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE].ToString())) ;
 				}
 			}
 

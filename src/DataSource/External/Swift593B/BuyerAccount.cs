@@ -104,8 +104,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 try
                 {
-                    AccountIdType lAccountIdType = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_ID_TYPE].ToString());
-                    return lAccountIdType;
+                    return new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_ID_TYPE].ToString());
                 }
                 catch
                 {
@@ -132,8 +131,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 try
                 {
-                    AccountIdType lAccountIdType = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_BUS_ID_TYPE].ToString());
-                    return lAccountIdType;
+                    return new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_BUS_ID_TYPE].ToString());
                 }
                 catch
                 {
@@ -170,8 +168,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // other text goes to AccountUsState, and unlike the ID types, a failure there is
                 // not wrapped and reaches the caller unchanged.
                 if (_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_STATE].ToString() == "" || _SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_STATE] == null) return null;
-                AccountUsState lAccountUsState = new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_STATE].ToString());
-                return lAccountUsState;
+                return new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_STATE].ToString());
             }
         }
         public string BuyerZip
@@ -215,8 +212,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 try
                 {
-                    AccountIdType lAccountIdType = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_SPOUSE_ID_TYPE].ToString());
-                    return lAccountIdType;
+                    return new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_BUYER_SPOUSE_ID_TYPE].ToString());
                 }
                 catch
                 {

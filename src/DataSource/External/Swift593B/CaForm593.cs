@@ -26,7 +26,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         private decimal _BalanceDue;
         private int _Row;
         
-        private IBusinessObjectFactory swift593BFactory;
+        private IBusinessObjectFactory _Swift593BFactory;
 
         private CaForm593Bs _CaForm593Bs;
         
@@ -47,7 +47,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             
             // The factory gets the same table instance, so the objects it builds read the rows
             // this form walks.
-            swift593BFactory            = new DataTableBusinessObjectFactory(_SwiftDataTable);
+            _Swift593BFactory            = new DataTableBusinessObjectFactory(_SwiftDataTable);
             // With a single row there is no processing: WithholdAgent stays null and ChildBs stays
             // empty.
             if ( dataTable.Rows.Count > 1 )
@@ -171,7 +171,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         private void ProcessData()
         {
             // The agent comes from the key row itself, before the index moves on.
-            _WithholdAgent = swift593BFactory.Get<PrimaryAccount>(_Row);
+            _WithholdAgent = _Swift593BFactory.Get<PrimaryAccount>(_Row);
 
             // This increment is permanent, so TaxYear and any later use of _Row see the advanced
             // value.
@@ -180,9 +180,9 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             // rows 1 to 3 yield three children.
             for (int i = _Row; i < _SwiftDataTable.Rows.Count; i++)
             {
-                PrimaryAccount primary = swift593BFactory.Get<PrimaryAccount>(i);
-                Spouse spouse = swift593BFactory.Get<Spouse>(i);
-                ICaForm593B iCaForm593B = swift593BFactory.Get<CaForm593B>(i);
+                PrimaryAccount primary = _Swift593BFactory.Get<PrimaryAccount>(i);
+                Spouse spouse = _Swift593BFactory.Get<Spouse>(i);
+                ICaForm593B iCaForm593B = _Swift593BFactory.Get<CaForm593B>(i);
 
                 // The factory always returns a Spouse for the row; one that fails the check is
                 // replaced by null, so the child carries no spouse instead of an empty one.

@@ -66,7 +66,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_NUMBER] = value; }
         }
 
-        public global::Prinotra.Ixmedor.DataSource.CaCounty ParcelCounty
+        public CaCounty ParcelCounty
         {
             get
             {
@@ -77,8 +77,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     return null;
                 else
                 {
-                    CaCounty caCounty = new CaCounty(_SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY].ToString());
-                    return caCounty;
+                    return new CaCounty(_SwiftDataTable.Rows[_Row][COL_SWIFT_PARCEL_COUNTY].ToString());
                 }
             }
             // The setter stores the CaCounty object itself in the cell; the getter later builds a
@@ -113,7 +112,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
         }
 
-        public global::Prinotra.Ixmedor.DataSource.RePaymentType PaymentType
+        public RePaymentType PaymentType
         {
             get
             {
@@ -124,14 +123,13 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     return null;
                 else
                 {
-                    RePaymentType paymentType = new RePaymentType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE].ToString());
-                    return paymentType;
+                    return new RePaymentType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE].ToString());
                 }
             }
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_PAYMENT_TYPE] = value; }
         }
 
-        public global::Prinotra.Ixmedor.DataSource.ReWithholdingRate WithholdingRate
+        public ReWithholdingRate WithholdingRate
         {
             get
             {
@@ -142,8 +140,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                     return null;
                 else
                 {
-                    ReWithholdingRate withholdingRate = new ReWithholdingRate(_SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE].ToString());
-                    return withholdingRate;
+                    return new ReWithholdingRate(_SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE].ToString());
                 }
             }
             set{ _SwiftDataTable.Rows[_Row][COL_SWIFT_WITHHOLDING_RATE] = value; }

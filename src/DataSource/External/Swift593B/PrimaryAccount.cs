@@ -62,8 +62,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 try
                 {
-                    AccountIdType lAccountIdType = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_ID_TYPE].ToString());
-                    return lAccountIdType;
+                    return new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_ID_TYPE].ToString());
                 }
                 catch
                 {
@@ -117,8 +116,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // An empty or DBNull cell reads as null instead of an AccountUsState, so callers
                 // must test for null before using the state.
                 if (_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE].ToString() == "" || _SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE] == null) return null;
-                AccountUsState lAccountUsState = new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE].ToString());
-                return lAccountUsState;
+                return new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_PRIMARY_STATE].ToString());
             }
         }
         /// <summary>

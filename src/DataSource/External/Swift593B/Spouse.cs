@@ -49,8 +49,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
                 try
                 {
-                    AccountIdType lAccountIdType = new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_ID_TYPE].ToString());
-                    return lAccountIdType;
+                    return new AccountIdType(_SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_ID_TYPE].ToString());
                 }
                 catch
                 {
@@ -107,8 +106,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // Empty or DBNull cell text gives null. Any other text is passed to
                 // AccountUsState, and its failures are not wrapped.
                 if (_SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_STATE].ToString() == "" || _SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_STATE] == null) return null;
-                AccountUsState lAccountUsState = new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_STATE].ToString());
-                return lAccountUsState;
+                return new AccountUsState(_SwiftDataTable.Rows[_Row][COL_SWIFT_SPOUSE_STATE].ToString());
             }
         }
         /// <summary>
