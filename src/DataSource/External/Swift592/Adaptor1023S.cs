@@ -13,7 +13,6 @@ using System.Data;
 using System.Text.RegularExpressions;
 using Prinotra.Ixmedor.DataSource;
 using Prinotra.Ixmedor.Utilities.Enumeration;
-using Enumeration = Prinotra.Ixmedor.Utilities.Enumeration;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift592
 {
@@ -1039,7 +1038,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                         // with the ID Type. Lengths 1–6, 8, 10 and 11 fit only Unknown. 7 digits
                         // fit CACORP or Unknown, 9 fit SSN, ITIN, FEIN or Unknown, and 12 fit SOSL
                         // or Unknown. For example, 7 digits typed FEIN gives error 321.
-                        ANameableEnum unknown = ANameableEnum.ToObject((typeof(IdType)),
+                        ANameableEnum unknown = ANameableEnum.ToObject(typeof(IdType),
                             IdType.Values.Unknown.ToString());
                         _Results.Add(new ValidationResult(idTpidErrCode + 1,
                             ValidationResultState.ERROR, COL_1023S_ID_NUMBER,
@@ -1082,7 +1081,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                         // the ID Type. Lengths 1–6, 8, 10 and 11 fit only Unknown. 7 or 12 digits
                         // fit CACORP, SOSL or None, and 9 digits fit FEIN, ITIN, SSN or None. For
                         // example, 9 digits typed TPID gives error 323.
-                        ANameableEnum unknown = ANameableEnum.ToObject((typeof(IdType)),
+                        ANameableEnum unknown = ANameableEnum.ToObject(typeof(IdType),
                             IdType.Values.Unknown.ToString());
                         _Results.Add(new ValidationResult(idTpidErrCode + 3,
                             ValidationResultState.ERROR, COL_1023S_ID_NUMBER,
@@ -1103,7 +1102,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                     {
                         // Doesn't pass, notify and update the data.
 
-                        ANameableEnum none = ANameableEnum.ToObject((typeof(IdType)),
+                        ANameableEnum none = ANameableEnum.ToObject(typeof(IdType),
                             IdType.Values.None.ToString());
                         // An empty number is never caught by the length tests above, because they
                         // require a non-zero length. This branch therefore handles it. For
@@ -2291,7 +2290,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                             // example, an unreadable Income Type on a domestic form becomes the
                             // IndependentContractor name with 1805.
                             value =
-                                ANameableEnum.ToObject((enumType), defaultEnum.ToString());
+                                ANameableEnum.ToObject(enumType, defaultEnum.ToString());
                             _Results.Add(new ValidationResult(errCode + 1,
                                 ValidationResultState.ERROR, columnName, row + 2,
                                 _AdaptedDataTable.Columns[columnName].Ordinal + 1,

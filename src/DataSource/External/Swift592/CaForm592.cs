@@ -23,9 +23,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
     public class CaForm592 : ICaForm592
     {
         /// <summary>
-        /// Column names looked up in the SWIFT DataTable; CaForm592B uses the same "TaxYear",
-        /// "IncomeType", "Income" and "TotalWithholding" names as string literals, so renaming a
-        /// column means changing both files.
+        /// Column names looked up in the SWIFT DataTable; CaForm592B reads its tax year, income
+        /// types, income and withholding through the same constants.
         /// </summary>
         internal const string COL_SWIFT_TAX_YEAR = "TaxYear";
         internal const string COL_SWIFT_DOMESTIC_QUARTER = "DomesticQuarter";

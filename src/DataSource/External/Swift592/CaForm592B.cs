@@ -43,7 +43,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
             // As in CaForm592, the text is split on semicolons, so "A;B" gives one entry each;
             // an entry that is not recognized becomes Other, and OtherIncomeType holds its text.
-            string incomeTypeText = _SwiftDataTable.Rows[_Row]["IncomeType"].ToString();
+            string incomeTypeText = _SwiftDataTable.Rows[_Row][CaForm592.COL_SWIFT_INCOME_TYPE].ToString();
             if (incomeTypeText != String.Empty)
             {
                 foreach (string incomeType in incomeTypeText.Split(';'))
@@ -72,7 +72,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         {
             // Read from row 0, not from the slip's row, so every slip in a table reports the
             // statement's tax year.
-            get { return _SwiftDataTable.Rows[0]["TaxYear"].ToString(); }
+            get { return _SwiftDataTable.Rows[0][CaForm592.COL_SWIFT_TAX_YEAR].ToString(); }
             set { throw new NotImplementedException(); }
         }
         #endregion
@@ -117,7 +117,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         {
             // Parsed with the current culture on every call; an empty cell makes decimal.Parse
             // throw FormatException.
-            get { return decimal.Parse(_SwiftDataTable.Rows[_Row]["Income"].ToString()); }
+            get { return decimal.Parse(_SwiftDataTable.Rows[_Row][CaForm592.COL_SWIFT_INCOME_SUBJECT_TO_WITHHOLDING].ToString()); }
             set { throw new NotImplementedException(); }
         }
         /// <summary>
@@ -127,7 +127,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
         {
             // Read from the slip's own row; for the first slip of a table this is the row after
             // the agent row.
-            get { return decimal.Parse(_SwiftDataTable.Rows[_Row]["TotalWithholding"].ToString()); }
+            get { return decimal.Parse(_SwiftDataTable.Rows[_Row][CaForm592.COL_SWIFT_TOTAL_WITHHOLDING].ToString()); }
             set { throw new NotImplementedException(); }
         }
         #endregion

@@ -157,7 +157,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 // Balance -20.00 against credits of 2.00 compares 0 with 2.00, a difference of
                 // 2.00, and goes through ImportantMessage.
                 decimal taxYearBalance = domesticReconciler.TaxYearBalance < 0.00M ? 0.00M : domesticReconciler.TaxYearBalance;
-                decimal? difference = Math.Abs((decimal)(taxYearBalance - totalPayments));
+                decimal? difference = Math.Abs(taxYearBalance - totalPayments);
 
                 // A difference of exactly 1.00 still counts as matching.
                 if (difference <= 1.00M)

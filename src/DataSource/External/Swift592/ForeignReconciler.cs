@@ -364,7 +364,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 // original data table, plus 21; a column at ordinal 23 gives 2421. The column must
                 // exist there, since a missing name gives a null column and the Ordinal read
                 // throws.
-                string columnName = "Foreign Balance Due";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_BALANCE_DUE;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -498,7 +498,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Code built as in Message2421: 100 times the column's one-based position, plus
                 // 21.
-                string columnName = "Foreign Overpayment";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_OVERPAYMENT;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -512,7 +512,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 // Reads the submitted amount from the first row as text, because the form field
                 // has been overwritten, as the adaptor reads currency: a leading $ and commas are
                 // dropped, and an empty string, which is also what DBNull converts to, is 0.00.
-                decimal? foreignOverpayment = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Overpayment"].ToString());
+                decimal? foreignOverpayment = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0][Adaptor1023S.COL_1023S_FOREIGN_OVERPAYMENT].ToString());
 
                 // Both texts quote the submitted figure, the calculated overpayment kept on the
                 // reconciler, and the value now on the form.
@@ -691,7 +691,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 ReconcilerState reconcilerState;
 
                 // Code built as 100 times the column's one-based position, plus 22.
-                string columnName = "Foreign Credit to Next Year";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_CREDIT_TO_NEXT_YEAR;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -700,14 +700,14 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 //base field offset
                 int badValueCompositeCode = compositeCode + (100 * (colNum));
                 //2622, by convention
-                int message2623 = badValueCompositeCode + 22;
+                int message2622 = badValueCompositeCode + 22;
 
                 // Same reading rule as in Message2521: read as currency, empty or DBNull as 0.00.
-                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
+                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0][Adaptor1023S.COL_1023S_FOREIGN_CREDIT_TO_NEXT_YEAR].ToString());
 
                 // Quotes the overpayment on the form, the submitted credit and the new credit.
                 foreignReconciler.Adaptor.Results.Add(new ValidationResult(
-                    message2623
+                    message2622
                     , ValidationResultState.WARNING
                     , columnName
                     , 2
@@ -761,7 +761,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 ReconcilerState reconcilerState;
 
                 // Code built as 100 times the column's one-based position, plus 21.
-                string columnName = "Foreign Credit to Next Year";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_CREDIT_TO_NEXT_YEAR;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -774,7 +774,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Submitted credit taken from the original data table before the form field is
                 // overwritten below; same empty and DBNull rule as the other message steps.
-                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Credit to Next Year"].ToString());
+                decimal? foreignCreditToNextYear = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0][Adaptor1023S.COL_1023S_FOREIGN_CREDIT_TO_NEXT_YEAR].ToString());
 
                 //set the value before posting the validation messages
                 foreignReconciler.CaForm592.ForeignCreditToNextYear = foreignReconciler.CaForm592.ForeignOverPayment;
@@ -904,7 +904,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 ReconcilerState reconcilerState;
 
                 // Code built as 100 times the column's one-based position, plus 23.
-                string columnName = "Foreign Refund";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_REFUND;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -917,7 +917,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Submitted refund read back from the first row with the same empty and DBNull
                 // rule; the form already holds the calculated refund.
-                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
+                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0][Adaptor1023S.COL_1023S_FOREIGN_REFUND].ToString());
 
                 // The calculated refund is quoted twice, once without number formatting.
                 foreignReconciler.Adaptor.Results.Add(new ValidationResult(
@@ -969,7 +969,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
                 ReconcilerState reconcilerState;
 
                 // Code built as 100 times the column's one-based position, plus 24.
-                string columnName = "Foreign Refund";
+                string columnName = Adaptor1023S.COL_1023S_FOREIGN_REFUND;
 
                 //column number
                 int colNum = foreignReconciler.Adaptor.OriginalDataTable.Columns[columnName].Ordinal + 1;               
@@ -982,7 +982,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift592
 
                 // Same reading rule as the other message steps: read as currency, empty or DBNull
                 // as 0.00.
-                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0]["Foreign Refund"].ToString());
+                decimal? foreignRefund = Adaptor1023S.ParseCurrency(foreignReconciler.Adaptor.OriginalDataTable.Rows[0][Adaptor1023S.COL_1023S_FOREIGN_REFUND].ToString());
 
                 // The calculated refund is quoted first and again as the changed value, with the
                 // submitted refund between them.
