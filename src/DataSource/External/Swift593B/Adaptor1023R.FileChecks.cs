@@ -24,7 +24,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         }
         #endregion
 
-        #region 593 Form Adaptor overridden methods
+        #region File checks
         private bool CheckWithholdingAgentRow()
         {
             /*  Getting the tax year from the file. Either explicitly the first row of Tax Year that is not zero,

@@ -41,7 +41,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
       // Every result code in this method is (First Name ordinal + 1) * 100 plus an offset. With
       // First Name at ordinal 4, the "both names" error is 500 + 21 = 521. The +20 value set here
       // is replaced before any result is added.
-      Int32 resultIndex = (_AdaptedDataTable.Columns[COL_1023R_FIRST_NAME].Ordinal + 1) * 100 + 20;
+      Int32 errCode = (_AdaptedDataTable.Columns[COL_1023R_FIRST_NAME].Ordinal + 1) * 100 + 20;
 
       // Check the Individual and Other Name structures
       for ( int i = 0; i < _AdaptedDataTable.Rows.Count; i++ )
@@ -65,17 +65,17 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         // Check that both are provided
         if ( isIndividualInferred && isOtherInferred )
         {
-          resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 21;
+          errCode = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 21;
           // Row index i is reported as i + 2, so the row at index 0 appears as row 2, and the
           // column is reported as its ordinal + 1.
-          _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
+          _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
                                               _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1,
                                               "Both Individual and Other name fields were provided." ) );
         }
         else if ( !isIndividualInferred && !isOtherInferred )
         {
-          resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 22;
-          _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
+          errCode = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 22;
+          _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
                                               _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1,
                                               "Neither Individual nor Other name fields were provided." ) );
         }
@@ -90,15 +90,15 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
               // First Name is tested before Last Name, so a row missing both gets only the First
               // Name error (offset 23). The Last Name error (offset 24) is coded against the Last
               // Name column's own ordinal.
-              resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 23;
-              _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
+              errCode = ( _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1 ) * 100 + 23;
+              _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_FIRST_NAME, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_FIRST_NAME ].Ordinal + 1,
                                                   "The field 'First Name' cannot be empty when an individual name is inferred." ) );
             }
             else if ( _AdaptedDataTable.Rows[ i ][ COL_1023R_LAST_NAME ].ToString( ) == string.Empty )
             {
-              resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_LAST_NAME ].Ordinal + 1 ) * 100 + 24;
-              _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_LAST_NAME, i + 2,
+              errCode = ( _AdaptedDataTable.Columns[ COL_1023R_LAST_NAME ].Ordinal + 1 ) * 100 + 24;
+              _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_LAST_NAME, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_LAST_NAME ].Ordinal + 1,
                                                   "The field 'Last Name' cannot be empty when an individual name is inferred." ) );
             }
@@ -113,8 +113,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                        _AdaptedDataTable.Rows[ i ][ COL_1023R_ID_TYPE ].ToString( ).ToUpper( ) == "FEIN" ) &&
                        !IsFieldInError( COL_1023R_ID_TYPE, i ) ) && ( taxYear < 2020 || ( taxYear >= 2020 && !(_AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS) ) ) )
               {
-                resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 26;
-                _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+                errCode = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 26;
+                _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                     _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1,
                                                     "The field 'ID Type' cannot be a FEIN or CACORP when an individual name is entered." ) );
               }
@@ -127,8 +127,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // tests SOSL, so SOSL is caught here with offset 40 whatever the year, unless
                 // IsFieldInError reports the field. At most one of the two ID Type errors is added
                 // per row.
-                resultIndex = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 40;
-                _Results.Add(new ValidationResult(resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+                errCode = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 40;
+                _Results.Add(new ValidationResult(errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                   _AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1,
                                                   "The field 'ID Type' cannot be FEIN, CACORP, or SOSL when an individual name is entered."));
               }
@@ -157,8 +157,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
               // Handle the variant cases where the first Other Name has been omitted by consolidating the name parts
               // and using the first Other Name because, per the SWIFT-593 specification,
               // it must be populated.
-              resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_OTHER_NAME_LINE1 ].Ordinal + 1 ) * 100 + 25;
-              _Results.Add( new ValidationResult( resultIndex, ValidationResultState.WARNING, COL_1023R_OTHER_NAME_LINE1, i + 2,
+              errCode = ( _AdaptedDataTable.Columns[ COL_1023R_OTHER_NAME_LINE1 ].Ordinal + 1 ) * 100 + 25;
+              _Results.Add( new ValidationResult( errCode, ValidationResultState.WARNING, COL_1023R_OTHER_NAME_LINE1, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_OTHER_NAME_LINE1 ].Ordinal + 1,
                                                   "The field 'Other Name Line 1' was empty, but the field 'Other Name Line 2' contained a value." ) );
 
@@ -178,8 +178,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                  _AdaptedDataTable.Rows[ i ][ COL_1023R_ID_TYPE ].ToString( ).ToUpper( ) != "NONE" &&
                  !IsFieldInError( COL_1023R_ID_TYPE, i ) && ( taxYear < 2020 || ( taxYear >= 2020 && !(_AdaptedDataTable.Columns.Count == MAX_ADAPTED_SWIFT593COM_COLUMNS) ) ) )
             {
-              resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 27;
-              _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+              errCode = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 27;
+              _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1,
                                                   "The field 'ID Type' must be a FEIN, CACORP when 'Other Name Line 1' field is entered." ) );
 
@@ -190,8 +190,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                    ( IsTrustInferred( _AdaptedDataTable.Rows[ i ][ COL_1023R_OTHER_NAME_LINE1 ].ToString().ToUpper() ) ||
                      IsTrustInferred( _AdaptedDataTable.Rows[ i ][ COL_1023R_OTHER_NAME_LINE2 ].ToString() .ToUpper() ) ) )
               {
-                resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 28;
-                _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+                errCode = ( _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1 ) * 100 + 28;
+                _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                     _AdaptedDataTable.Columns[ COL_1023R_ID_TYPE ].Ordinal + 1,
                                                     "The field 'ID Type' cannot be an SSN when the name infers a Trust." ) );
               }
@@ -207,8 +207,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
               // value that fails here would already have failed the gated rule, so this branch
               // adds errors only when the gate is closed. It then accepts SOSL as well and reports
               // offset 41 for anything outside the five accepted values.
-              resultIndex = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 41;
-              _Results.Add(new ValidationResult(resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+              errCode = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 41;
+              _Results.Add(new ValidationResult(errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                 _AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1,
                                                 "The field 'ID Type' must be a FEIN, CACORP, or SOSL when 'Other Name Line 1' field is entered."));
 
@@ -218,8 +218,8 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                    (IsTrustInferred(_AdaptedDataTable.Rows[i][COL_1023R_OTHER_NAME_LINE1].ToString().ToUpper()) ||
                      IsTrustInferred(_AdaptedDataTable.Rows[i][COL_1023R_OTHER_NAME_LINE2].ToString().ToUpper())))
               {
-                resultIndex = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 28;
-                _Results.Add(new ValidationResult(resultIndex, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
+                errCode = (_AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1) * 100 + 28;
+                _Results.Add(new ValidationResult(errCode, ValidationResultState.ERROR, COL_1023R_ID_TYPE, i + 2,
                                                     _AdaptedDataTable.Columns[COL_1023R_ID_TYPE].Ordinal + 1,
                                                     "The field 'ID Type' cannot be an SSN when the name infers a Trust."));
               }
@@ -253,7 +253,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
       // Only offset 21 is used; for example, Parcel Number at ordinal 7 gives (7 + 1) * 100 + 20 +
       // 1 = 821. The loop starts at index 1, so the row at index 0 is never checked or adapted
       // here.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_PARCEL_NUMBER ].Ordinal + 1 ) * 100 + 20;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ COL_1023R_PARCEL_NUMBER ].Ordinal + 1 ) * 100 + 20;
 
       // Check the Parcel Number and Property Address structures
       for ( int i = 1; i < _AdaptedDataTable.Rows.Count; i++ )
@@ -289,7 +289,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         // county or city supplied without them does not count.
         if ( !isParcelInfo && !isPropertyInfo )
         {
-          _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.ERROR, COL_1023R_PARCEL_NUMBER, i + 2,
+          _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.ERROR, COL_1023R_PARCEL_NUMBER, i + 2,
                                               _AdaptedDataTable.Columns[ COL_1023R_PARCEL_NUMBER ].Ordinal + 1,
                                               "Neither the 'Parcel Number' nor the 'Property Address' fields were provided." ) );
         }
@@ -307,7 +307,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     {
       // Uses the same code scheme as the parcel check, with a single error at offset 21 on the
       // Property Address column. Rows start at index 1.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_PROPERTY_ADDRESS ].Ordinal + 1 ) * 100 + 20;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ COL_1023R_PROPERTY_ADDRESS ].Ordinal + 1 ) * 100 + 20;
 
       // Check the Property Address structures
       for ( int i = 1; i < _AdaptedDataTable.Rows.Count; i++ )
@@ -326,7 +326,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         // substitute.
         if ( !isPropertyInfo )
         {
-          _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.ERROR, COL_1023R_PROPERTY_ADDRESS, i + 2,
+          _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.ERROR, COL_1023R_PROPERTY_ADDRESS, i + 2,
                                               _AdaptedDataTable.Columns[ COL_1023R_PROPERTY_ADDRESS ].Ordinal + 1,
                                               "The 'Property Address' field was not provided." ) );
         }
@@ -341,7 +341,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     private void CheckFormSingleTaxYear( )
     {
       // Codes use offset 50 on the Tax Year column, and the mismatch error is reported at 51.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1 ) * 100 + 50;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1 ) * 100 + 50;
       // expectedTaxYear stays null until the first row whose Tax Year is not in error. That row's
       // value becomes the reference for every later row.
       string expectedTaxYear = null;
@@ -362,7 +362,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
               // Only the mismatching row is flagged and the reference is not changed, so years
               // 2021, 2022, 2021 give one error, on the middle row.
-              _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, i + 2,
+              _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.ERROR, COL_1023R_TAX_YEAR, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1,
                                                   "The field value [" + _AdaptedDataTable.Rows[ i ][ COL_1023R_TAX_YEAR ] + "] is not consistent with prior records that indicate a 'Tax Year' of [" + expectedTaxYear + "]." ) );
               // Need not adapt this value later since this condition is an error and everything fails
@@ -385,7 +385,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     private void AdaptTaxYearColumn( )
     {
       // Warnings use offset 21 on the Tax Year column, and rows start at index 1.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1 ) * 100 + 20;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1 ) * 100 + 20;
 
       // Check the Tax Year
       for ( int i = 1; i < _AdaptedDataTable.Rows.Count; i++ )
@@ -416,7 +416,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 
             // A missing Tax Year is reported as a warning, not an error, because a value is
             // supplied from the date.
-            _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.WARNING, COL_1023R_TAX_YEAR, i + 2,
+            _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.WARNING, COL_1023R_TAX_YEAR, i + 2,
                                                 _AdaptedDataTable.Columns[ COL_1023R_TAX_YEAR ].Ordinal + 1,
                                                 "The required field value is empty.  The 'Tax Year' value of [" + closingDateTaxYearString + "] will be inferred from the 'Closing Date'." ) );
 
@@ -447,7 +447,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     {
       // Codes use offset 21 for a year mismatch and offset 22 for an invalid date, both on the
       // Closing Date column.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ COL_1023R_CLOSING_DATE ].Ordinal + 1 ) * 100 + 20;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ COL_1023R_CLOSING_DATE ].Ordinal + 1 ) * 100 + 20;
 
       // As in AdaptNameColumns, the gate year comes from the row at index 1 and falls back to that
       // row's Closing Date year, so "12/31/2019" gives 2019. It is computed once and applied to
@@ -504,7 +504,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                 // On a mismatch the raw Tax Year is still copied to the adaptor column, but the
                 // adaptor Closing Date column is left unset.
                 _AdaptedDataTable.Rows[ i ][ COL_ADPTR_TAX_YEAR ] = _AdaptedDataTable.Rows[ i ][ COL_1023R_TAX_YEAR ];
-                _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
+                _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
                                                     _AdaptedDataTable.Columns[ COL_1023R_CLOSING_DATE ].Ordinal + 1,
                                                     "The tax year [" + closingDateTaxYearString + "] of the 'Closing Date' field is not consistent with the value [" +
                                                     _AdaptedDataTable.Rows[ i ][ COL_1023R_TAX_YEAR ] + "] of the 'Tax Year' field." ) );
@@ -522,7 +522,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             {
               // An invalid date gets offset 22 and no adapted value, and the raw value is quoted
               // in the message.
-              _Results.Add( new ValidationResult( resultIndex + 2, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
+              _Results.Add( new ValidationResult( errCode + 2, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
                                                   _AdaptedDataTable.Columns[ COL_1023R_CLOSING_DATE ].Ordinal + 1,
                                                   "The field 'Closing Date' contains an invalid date [" + _AdaptedDataTable.Rows[ i ][ COL_1023R_CLOSING_DATE ] + "]." ) );
             }
@@ -562,7 +562,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
                   // Mirrors the gated branch: a mismatch copies the raw Tax Year but writes no
                   // adapted Closing Date.
                   _AdaptedDataTable.Rows[i][COL_ADPTR_TAX_YEAR] = _AdaptedDataTable.Rows[i][COL_1023R_TAX_YEAR];
-                  _Results.Add(new ValidationResult(resultIndex + 1, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
+                  _Results.Add(new ValidationResult(errCode + 1, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
                                                       _AdaptedDataTable.Columns[COL_1023R_CLOSING_DATE].Ordinal + 1,
                                                       "The tax year [" + closingDateTaxYearString + "] of the 'Closing Date' field is not consistent with the value [" +
                                                       _AdaptedDataTable.Rows[i][COL_1023R_TAX_YEAR] + "] of the 'Tax Year' field."));
@@ -580,7 +580,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
               {
                 // The same invalid-date error at offset 22, raised in this branch only for
                 // non-blank dates.
-                _Results.Add(new ValidationResult(resultIndex + 2, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
+                _Results.Add(new ValidationResult(errCode + 2, ValidationResultState.ERROR, COL_1023R_CLOSING_DATE, i + 2,
                                                     _AdaptedDataTable.Columns[COL_1023R_CLOSING_DATE].Ordinal + 1,
                                                     "The field 'Closing Date' contains an invalid date [" + _AdaptedDataTable.Rows[i][COL_1023R_CLOSING_DATE] + "]."));
               }
@@ -608,7 +608,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
       // matches an empty value.
       Regex alternateRegex = new Regex( @"^[0-9 \.]*$" );
       // Only one code is used: (ordinal + 1) * 100 + 3, so ordinal 11 gives 1203.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
 
       for ( int i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++ )
       {
@@ -630,7 +630,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
           // an empty value passes.
           if ( !alternateRegex.IsMatch( _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ) ) )
           {
-            _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, columnName, i + 2,
+            _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, columnName, i + 2,
                                                 _AdaptedDataTable.Columns[ columnName ].Ordinal + 1,
                                                 "The field value [" + _AdaptedDataTable.Rows[ i ][ columnName ] + "] does not meet the field specification.  Please check the field length and format." ) );
             // The failing value is kept in the row but wrapped in angle brackets; the row itself
@@ -659,7 +659,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
       // Offset 3 is the only code. A value is flagged only when it matches neither pattern, so the
       // second pattern widens what the first accepts. A null first pattern disables the check for
       // every row.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
       for ( int i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++ )
       {
         if ( IsFieldInError( columnName, i ) )
@@ -679,7 +679,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             // The second pattern is consulted only for values that the first pattern rejects.
             if ( !alternateRegex.IsMatch( _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ) ) )
             {
-              _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, columnName, i + 2,
+              _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, columnName, i + 2,
                                                   _AdaptedDataTable.Columns[ columnName ].Ordinal + 1,
                                                   "The field value [" + _AdaptedDataTable.Rows[ i ][ columnName ] + "] does not meet the field specification.  Please check the field length and format." ) );
               // Failing values are wrapped in angle brackets in place, so "AB#1" becomes "<AB#1>".
@@ -704,7 +704,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     {
       // This single-pattern form uses the same offset-3 code. A null pattern means no row is
       // checked, and empty values pass unless the pattern rejects them.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100 + 3;
       for ( int i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++ )
       {
         if ( IsFieldInError( columnName, i ) )
@@ -718,7 +718,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
         {
           if ( !regex.IsMatch( _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ) ) )
           {
-            _Results.Add( new ValidationResult( resultIndex, ValidationResultState.ERROR, columnName, i + 2,
+            _Results.Add( new ValidationResult( errCode, ValidationResultState.ERROR, columnName, i + 2,
                                                 _AdaptedDataTable.Columns[ columnName ].Ordinal + 1,
                                                 "The field value [" + _AdaptedDataTable.Rows[ i ][ columnName ] + "] does not meet the field specification.  Please check the field length and format." ) );
             // The bracketed value replaces the original, and the message quotes the value as it
@@ -744,7 +744,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
     {
       // Codes are (ordinal + 1) * 100 plus 1 for a truncation warning and plus 2 for a format
       // error, so ordinal 2 gives 301 and 302.
-      Int32 resultIndex = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100;
+      Int32 errCode = ( _AdaptedDataTable.Columns[ columnName ].Ordinal + 1 ) * 100;
       for ( int i = startingIndex; i < _AdaptedDataTable.Rows.Count; i++ )
       {
         if ( IsFieldInError( columnName, i ) )
@@ -766,7 +766,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
           if ( _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ).Length > fieldLength )
           {
             string truncatedValue = _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ).Substring( 0, fieldLength );
-            _Results.Add( new ValidationResult( resultIndex + 1, ValidationResultState.WARNING, columnName, i + 2,
+            _Results.Add( new ValidationResult( errCode + 1, ValidationResultState.WARNING, columnName, i + 2,
                                                 _AdaptedDataTable.Columns[ columnName ].Ordinal + 1,
                                                 "The field value [" + _AdaptedDataTable.Rows[ i ][ columnName ] + "] does not meet the field specification length of [" + fieldLength + "] and has been truncated to [" + truncatedValue + "]." ) );
             _AdaptedDataTable.Rows[ i ][ columnName ] = truncatedValue;
@@ -782,7 +782,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
           // error.
           if ( !regex.IsMatch( _AdaptedDataTable.Rows[ i ][ columnName ].ToString( ) ) )
           {
-            _Results.Add( new ValidationResult( resultIndex + 2, ValidationResultState.ERROR, columnName, i + 2,
+            _Results.Add( new ValidationResult( errCode + 2, ValidationResultState.ERROR, columnName, i + 2,
                                                 _AdaptedDataTable.Columns[ columnName ].Ordinal + 1,
                                                 "The field value [" + originalFieldValue + "] does not meet the field specification format." ) );
             // The bracketed value is the truncated one, while the error message quotes the
