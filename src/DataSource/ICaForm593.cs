@@ -3,8 +3,6 @@
  * totals, interest and balance due, and the attached 593-B records, which are added through
  * AddCaForm593B.
  */
-using Prinotra.Ixmedor.Utilities.Enumeration;
-
 namespace Prinotra.Ixmedor.DataSource
 {
     public interface ICaForm593 : ITaxForm

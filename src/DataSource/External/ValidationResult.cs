@@ -4,8 +4,6 @@
  * "(row,column):code:state:field:message", and CompareByRowColumn gives a sort order for lists of
  * results.
  */
-using System;
-
 namespace Prinotra.Ixmedor.DataSource.External
 {
 	public class ValidationResult

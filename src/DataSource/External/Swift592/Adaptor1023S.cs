@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
-using Prinotra.Ixmedor.DataSource;
 using Prinotra.Ixmedor.Utilities.Enumeration;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift592

@@ -10,10 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Data;
-using Prinotra.Ixmedor.DataSource;
-using Prinotra.Ixmedor.DataSource.Internal.Nrws;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift592
 {

@@ -8,11 +8,8 @@
  * all per-run data lives on the reconciler.
  */
 using System;
-using System.Linq;
 using Prinotra.Ixmedor.BusinessObject.Account;
 using Prinotra.Ixmedor.DataSource.Internal.Nrws;
-using Prinotra.Ixmedor.DataSource;
-using Prinotra.Ixmedor.Data.Providers;
 using Prinotra.Ixmedor.Data.Providers.NHibernate;
 using log4net;
 

@@ -10,7 +10,6 @@
  */
 using System;
 using Prinotra.Ixmedor.BusinessObject.Account;
-using Prinotra.Ixmedor.DataSource.Internal;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift592
 {

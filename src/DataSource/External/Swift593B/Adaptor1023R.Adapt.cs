@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
 
-using Prinotra.Ixmedor.Utilities.Enumeration;
-
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {
     /// <summary>

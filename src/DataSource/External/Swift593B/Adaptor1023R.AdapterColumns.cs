@@ -8,7 +8,6 @@
  * offset and a row number of j + 2. They rewrite a rejected ID Type to Unknown or None before
  * copying it to its adapter column.
  */
-using System;
 using System.Collections.Generic;
 using Prinotra.Ixmedor.Utilities.Enumeration;
 using System.Data;

@@ -8,8 +8,6 @@
  * the rule, and the reported row is i + 2.
  */
 using System;
-using Prinotra.Ixmedor.DataSource;
-using Prinotra.Ixmedor.DataSource.External;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

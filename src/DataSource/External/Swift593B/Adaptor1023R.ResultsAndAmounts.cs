@@ -11,8 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Data;
-using Prinotra.Ixmedor.DataSource;
-using Prinotra.Ixmedor.DataSource.External;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

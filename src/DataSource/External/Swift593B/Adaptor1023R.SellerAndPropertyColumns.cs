@@ -11,12 +11,7 @@
  * Type rules and lets Closing Date be empty.
  */
 using System;
-using System.Linq;
-using System.Data;
 using System.Text.RegularExpressions;
-using System.IO;
-
-using log4net;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
 {

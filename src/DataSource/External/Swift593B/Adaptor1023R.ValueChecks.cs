@@ -8,9 +8,7 @@
  * Row 0 is handled apart from rows 1 onward.
  */
 using System;
-using System.Linq;
 using System.Text.RegularExpressions;
-using log4net;
 using Prinotra.Ixmedor.Utilities.Enumeration;
 
 namespace Prinotra.Ixmedor.DataSource.External.Swift593B
