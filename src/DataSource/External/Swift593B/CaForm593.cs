@@ -47,7 +47,7 @@ namespace Prinotra.Ixmedor.DataSource.External.Swift593B
             
             // The factory gets the same table instance, so the objects it builds read the rows
             // this form walks.
-            _Swift593BFactory            = new DataTableBusinessObjectFactory(_SwiftDataTable);
+            _Swift593BFactory           = new DataTableBusinessObjectFactory(_SwiftDataTable);
             // With a single row there is no processing: WithholdAgent stays null and ChildBs stays
             // empty.
             if ( dataTable.Rows.Count > 1 )
